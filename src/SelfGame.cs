@@ -1,0 +1,77 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using UniRx;
+
+/// <summary>
+/// Sends punches to the bottle on a timer. It replays the recorded delays first, then records new
+/// ones, punching whenever the bottle nearly stops.
+/// </summary>
+public class SelfGame : MonoBehaviour
+{
+    PlayerBottleManager pbm;
+    Rigidbody rb;
+
+    public List<float> lastActionDelay = new List<float>(); 
+    public int lastActionIndex;
+    public float timeout;
+
+    GameController gamePlay;
+
+    private void Awake()
+    {
+        pbm = GetComponent<PlayerBottleManager>();
+        rb = GetComponent<Rigidbody>();
+    }
+
+    void OnGamePlayChange(GameController.StateChange state)
+    {
+        Debug.LogWarning(state.newState);
+    }
+
+    void Start()
+    {
+        StartCoroutine(Fix());
+    }
+
+    IEnumerator Fix()
+    {
+        // Waits because GameController may not exist yet when Start runs.
+        yield return new WaitUntil(() => GameController.Instance != null);
+
+        gamePlay = GameController.Instance;
+        gamePlay.StateChangeAsObservable().Subscribe(OnGamePlayChange);
+
+        while (true)
+        {
+            if (lastActionIndex < lastActionDelay.Count)
+            {
+                yield return new WaitForSeconds(lastActionDelay[lastActionIndex]);
+
+                lastActionIndex++;
+                pbm.Punch();
+            } 
+            else
+            {
+                // Time spent at rest is added to timeout each frame until the next automatic
+                // punch.
+                timeout += Time.deltaTime;
+
+                // A squared speed under 1 means the bottle is moving slower than 1 unit per
+                // second.
+                if (rb.velocity.sqrMagnitude < 1)
+                {
+                    pbm.Punch();
+
+                    // The wait is recorded so a later run can replay it from lastActionDelay.
+                    lastActionDelay.Add(timeout);
+                    timeout = 0;
+
+                    lastActionIndex++;
+                }
+            }
+
+            yield return new WaitForEndOfFrame();
+        }
+    }
+}

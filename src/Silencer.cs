@@ -1,0 +1,34 @@
+using UnityEngine;
+using DarkTonic.MasterAudio;
+using NSGameData;
+
+public class Silencer : MonoBehaviour
+{
+    void Awake()
+    {
+        // Subscribes in Awake and never unsubscribes, so a destroyed Silencer stays in the event
+        // list.
+        GameData.Instance.OnSoundStateChanged += UpdateSound;
+        Debug.Log("[Silencer::GameData.Instance.OnSoundStateChanged]");
+    }
+
+    void Start()
+    {
+        // Applies the current setting once at start, since the event fires only on later changes.
+        UpdateSound();
+    }
+
+    public void UpdateSound()
+    {
+        if (GameData.Instance.SoundEnabled)
+        {
+            Debug.Log("[Silencer: MasterAudio.UnmuteEverything()");
+            MasterAudio.UnmuteEverything();
+        }
+        else
+        {
+            Debug.Log("[Silencer: MasterAudio.MuteEverything()");
+            MasterAudio.MuteEverything();
+        }
+    }
+}

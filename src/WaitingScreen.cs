@@ -1,0 +1,6 @@
+/// <summary>
+/// Screen wait process.
+/// </summary>
+public class WaitingScreen : UIScreen
+{
+}

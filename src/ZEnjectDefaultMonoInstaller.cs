@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds serialized references only; the class has no methods.
+/// </summary>
+public class ZEnjectDefaultMonoInstaller : MonoBehaviour
+{
+    [SerializeField]
+    private StateGameManager _stateGameManager;
+
+    [SerializeField]
+    private GameController _gameController;
+}
