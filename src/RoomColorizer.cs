@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using NSGameData;
 using UniRx;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 [Serializable]
 public class RoomColor
@@ -103,7 +102,7 @@ public class RoomColorizer : MonoBehaviour
         // Picks the colour profile for the last room type; Undefined and unmatched types use
         // profile 0.
         int colorProfile = 0;
-        if (NSGameData.GameData.Instance.LastRoomType == LevelsControl.RoomType.Default)
+        if (NSGameData.GameData.Instance.LastRoomType == LevelsControl.RoomType.Bethroom)
         {
             colorProfile = 0;
         }

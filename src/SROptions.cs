@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using Hub;
+using static Hub;
 using NSGameData;
 using RemoteConfig;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using NSGameData;
 using System.Collections;
-using TMPro;
 using UnityEngine;
 
 public class SettingsBack : MonoBehaviour

@@ -4,7 +4,6 @@ using DG.Tweening;
 using I2.Loc;
 using NSGameData;
 using RemoteConfig;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
-using LevelsControl;
+using static LevelsControl;
 using System.Linq;
 
 namespace NSGameData

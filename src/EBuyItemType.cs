@@ -1,0 +1,8 @@
+/// <summary>
+/// Store items listed in IAPSettings.
+/// </summary>
+public enum EBuyItemType
+{
+    NoAds,
+    VipSubscription
+}

@@ -1,0 +1,6 @@
+public enum EPlayerGroupType
+{
+    Unknown,
+    ForCurrency,
+    Premium
+}
