@@ -225,11 +225,6 @@ namespace DG.Tweening
         private static readonly List<Tween> tweens = new List<Tween>();
         private static bool hooked;
 
-        internal static int ActiveCount
-        {
-            get { return tweens.FindAll(tween => tween.isActive).Count; }
-        }
-
         internal static void Add(Tween tween)
         {
             Hook();

@@ -59,11 +59,6 @@ namespace UniRx
         private static readonly List<PendingTimer> timers = new List<PendingTimer>();
         private static bool hooked;
 
-        internal static int Count
-        {
-            get { return timers.Count; }
-        }
-
         internal static PendingTimer Add(float dueSeconds, IObserver<long> observer)
         {
             if (!hooked)

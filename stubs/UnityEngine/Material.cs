@@ -34,6 +34,10 @@ namespace UnityEngine
         [SerializeField] private List<Vector2> textureScales = new List<Vector2>();
         [SerializeField] private int m_RenderQueue = -1;
 
+        private Material()
+        {
+        }
+
         public Material(Shader shader)
         {
             m_Shader = shader;
@@ -207,6 +211,10 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
+        private Texture2D()
+        {
+        }
+
         public Texture2D(int width, int height)
         {
             this.width = width;

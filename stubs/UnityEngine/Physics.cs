@@ -9,8 +9,8 @@ namespace UnityEngine
     {
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
-        /// <summary>Colliders closer than this count as touching.</summary>
-        public static float defaultContactOffset = 0.001f;
+        /// <summary>Colliders closer than this count as touching (Unity's default contact offset).</summary>
+        public static float defaultContactOffset = 0.01f;
     }
 
     /// <summary>
@@ -22,6 +22,8 @@ namespace UnityEngine
     {
         /// <summary>The project's layer whose objects collide with nothing.</summary>
         internal const int IgnoreCollisionLayer = 16;
+
+        private const int SolverPasses = 4;
 
         private static Dictionary<PairKey, Contact> contacts = new Dictionary<PairKey, Contact>();
         private static Dictionary<Collider, Bounds> previousBounds = new Dictionary<Collider, Bounds>(ReferenceEqualityComparer.Instance);
@@ -51,16 +53,26 @@ namespace UnityEngine
             List<Entry> staticEntries = new List<Entry>();
             CollectEntries(bodyEntries, staticEntries);
 
+            // A push can press a body into a third box (a stack), so the pairs are gone through
+            // again while pushes happen, a few times at most.
             Dictionary<PairKey, Contact> current = new Dictionary<PairKey, Contact>();
-            for (int first = 0; first < bodyEntries.Count; first++)
+            for (int pass = 0; pass < SolverPasses; pass++)
             {
-                for (int second = first + 1; second < bodyEntries.Count; second++)
+                bool pushed = false;
+                for (int first = 0; first < bodyEntries.Count; first++)
                 {
-                    TestPair(bodyEntries[first], bodyEntries[second], bodyEntries, current);
+                    for (int second = first + 1; second < bodyEntries.Count; second++)
+                    {
+                        pushed |= TestPair(bodyEntries[first], bodyEntries[second], bodyEntries, current);
+                    }
+                    foreach (Entry other in staticEntries)
+                    {
+                        pushed |= TestPair(bodyEntries[first], other, bodyEntries, current);
+                    }
                 }
-                foreach (Entry other in staticEntries)
+                if (!pushed)
                 {
-                    TestPair(bodyEntries[first], other, bodyEntries, current);
+                    break;
                 }
             }
 
@@ -110,6 +122,7 @@ namespace UnityEngine
             contacts = new Dictionary<PairKey, Contact>();
             previousBounds = new Dictionary<Collider, Bounds>(ReferenceEqualityComparer.Instance);
             Physics.gravity = new Vector3(0f, -9.81f, 0f);
+            Physics.defaultContactOffset = 0.01f;
         }
 
         private static bool IsLive(GameObject gameObject) => gameObject != null && gameObject.IsInScene && gameObject.activeInHierarchy;
@@ -240,11 +253,15 @@ namespace UnityEngine
             }
         }
 
-        private static void TestPair(Entry first, Entry second, List<Entry> bodyEntries, Dictionary<PairKey, Contact> current)
+        /// <summary>
+        /// Records the pair's contact (the first one found in this step is kept) and pushes a
+        /// dynamic body out; true when something was pushed.
+        /// </summary>
+        private static bool TestPair(Entry first, Entry second, List<Entry> bodyEntries, Dictionary<PairKey, Contact> current)
         {
             if (first.Body != null && ReferenceEquals(first.Body, second.Body))
             {
-                return;
+                return false;
             }
             Vector3 firstMin = first.Bounds.min;
             Vector3 firstMax = first.Bounds.max;
@@ -255,23 +272,23 @@ namespace UnityEngine
 
             if (first.Collider.isTrigger || second.Collider.isTrigger)
             {
-                if (overlap.x > 0f && overlap.y > 0f && overlap.z > 0f)
+                if (overlap.x > 0f && overlap.y > 0f && overlap.z > 0f && !current.ContainsKey(key))
                 {
                     current[key] = new Contact(first, second, true, Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero);
                 }
-                return;
+                return false;
             }
 
             bool firstDynamic = first.Body != null && !first.Body.isKinematic;
             bool secondDynamic = second.Body != null && !second.Body.isKinematic;
             if (!firstDynamic && !secondDynamic)
             {
-                return;
+                return false;
             }
             float skin = Physics.defaultContactOffset;
             if (overlap.x < -skin || overlap.y < -skin || overlap.z < -skin)
             {
-                return;
+                return false;
             }
 
             int axis = ChooseAxis(first, second, overlap, firstDynamic, secondDynamic);
@@ -290,10 +307,12 @@ namespace UnityEngine
             Vector3 secondVelocity = second.Body != null ? second.Body.velocity : Vector3.zero;
 
             float depth = overlap[axis];
+            bool pushed = false;
             if (depth > 0f)
             {
                 bool firstMoves = firstDynamic && !IsPositionFrozen(first.Body, axis);
                 bool secondMoves = secondDynamic && !IsPositionFrozen(second.Body, axis);
+                pushed = firstMoves || secondMoves;
                 if (firstMoves && secondMoves)
                 {
                     Push(first.Body, normal * (depth * 0.5f), bodyEntries);
@@ -307,23 +326,27 @@ namespace UnityEngine
                 {
                     Push(second.Body, -normal * depth, bodyEntries);
                 }
-            }
-            if (firstDynamic)
-            {
-                StopInto(first.Body, normal);
-            }
-            if (secondDynamic)
-            {
-                StopInto(second.Body, -normal);
+                if (firstDynamic)
+                {
+                    StopInto(first.Body, normal);
+                }
+                if (secondDynamic)
+                {
+                    StopInto(second.Body, -normal);
+                }
             }
 
-            Vector3 low = Vector3.Max(first.Bounds.min, second.Bounds.min);
-            Vector3 high = Vector3.Min(first.Bounds.max, second.Bounds.max);
-            Vector3 point = (low + high) * 0.5f;
-            current[key] = new Contact(first, second, false, normal, point, firstVelocity - secondVelocity, secondVelocity - firstVelocity)
+            if (!current.ContainsKey(key))
             {
-                Separation = -depth
-            };
+                Vector3 low = Vector3.Max(first.Bounds.min, second.Bounds.min);
+                Vector3 high = Vector3.Min(first.Bounds.max, second.Bounds.max);
+                Vector3 point = (low + high) * 0.5f;
+                current[key] = new Contact(first, second, false, normal, point, firstVelocity - secondVelocity, secondVelocity - firstVelocity)
+                {
+                    Separation = -depth
+                };
+            }
+            return pushed;
         }
 
         /// <summary>
@@ -455,10 +478,13 @@ namespace UnityEngine
             Collider other = forFirst ? contact.SecondCollider : contact.FirstCollider;
             Rigidbody otherBody = forFirst ? contact.SecondBody : contact.FirstBody;
             ContactPoint[] points = withContacts
-                ? new[] { new ContactPoint(contact.Point, forFirst ? contact.Normal : -contact.Normal, self, other, contact.Separation) }
+                ? new[] { new ContactPoint(contact.Point, forFirst ? contact.Normal : Opposite(contact.Normal), self, other, contact.Separation) }
                 : Array.Empty<ContactPoint>();
             return new Collision(other, otherBody, points, forFirst ? contact.FirstRelativeVelocity : contact.SecondRelativeVelocity);
         }
+
+        /// <summary>The reversed direction, without negative zeros (0 - 0 is +0).</summary>
+        private static Vector3 Opposite(Vector3 direction) => new Vector3(0f - direction.x, 0f - direction.y, 0f - direction.z);
 
         /// <summary>The message goes to the collider's object and, when different, to its Rigidbody's object.</summary>
         private static void SendToSide(Collider collider, Rigidbody body, string message, object argument)
