@@ -15,12 +15,12 @@ namespace DG.Tweening
             return new ValueTweener<float>(getter, setter, endValue, duration, (a, b, t) => a + b * t);
         }
 
-        internal static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration, bool isRelative = false)
+        internal static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
         {
-            return new ValueTweener<Vector2>(getter, setter, endValue, duration, (a, b, t) => a + b * t, isRelative);
+            return new ValueTweener<Vector2>(getter, setter, endValue, duration, (a, b, t) => a + b * t);
         }
 
-        internal static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration, bool isRelative = false)
+        internal static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration, bool isRelative)
         {
             return new ValueTweener<Vector3>(getter, setter, endValue, duration, (a, b, t) => a + b * t, isRelative);
         }
@@ -35,7 +35,7 @@ namespace DG.Tweening
         {
             if (tween != null)
             {
-                tween.ease = ease == Ease.Unset ? EaseCurves.DefaultEase : ease;
+                tween.ease = ease;
             }
             return tween;
         }
@@ -51,11 +51,6 @@ namespace DG.Tweening
                 tween.loopType = loopType;
             }
             return tween;
-        }
-
-        public static T SetLoops<T>(this T tween, int loops) where T : Tween
-        {
-            return SetLoops(tween, loops, tween != null ? tween.loopType : LoopType.Restart);
         }
 
         public static T SetAutoKill<T>(this T tween, bool autoKillOnCompletion) where T : Tween
@@ -110,72 +105,14 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         /// <summary>
-        /// Stops the tween for good; with complete, it first jumps to its end and calls OnComplete.
+        /// Stops the tween for good.
         /// </summary>
-        public static void Kill(this Tween tween, bool complete = false)
+        public static void Kill(this Tween tween)
         {
             if (tween != null)
             {
-                tween.Kill(complete);
+                tween.Kill();
             }
-        }
-
-        public static T Pause<T>(this T tween) where T : Tween
-        {
-            if (tween != null)
-            {
-                tween.Pause();
-            }
-            return tween;
-        }
-
-        public static T Play<T>(this T tween) where T : Tween
-        {
-            if (tween != null)
-            {
-                tween.Play();
-            }
-            return tween;
-        }
-
-        /// <summary>
-        /// Back to the start and playing again.
-        /// </summary>
-        public static void Restart(this Tween tween)
-        {
-            if (tween != null)
-            {
-                tween.Restart(false);
-            }
-        }
-
-        /// <summary>
-        /// Back to the start, paused.
-        /// </summary>
-        public static void Rewind(this Tween tween)
-        {
-            if (tween != null)
-            {
-                tween.Rewind();
-            }
-        }
-
-        /// <summary>
-        /// False once the tween is killed (or auto-killed after completing).
-        /// </summary>
-        public static bool IsActive(this Tween tween)
-        {
-            return tween != null && tween.isActive;
-        }
-
-        public static bool IsPlaying(this Tween tween)
-        {
-            return tween != null && tween.isActive && tween.isPlaying;
-        }
-
-        public static bool IsComplete(this Tween tween)
-        {
-            return tween != null && tween.isActive && tween.isComplete;
         }
     }
 
@@ -198,7 +135,7 @@ namespace DG.Tweening
         /// <summary>
         /// Swings the local scale by punch and back to the scale it had when the tween started.
         /// </summary>
-        public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
+        public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato, float elasticity)
         {
             Tweener tween = new PunchTweener(() => target.localScale, value => target.localScale = value, punch, duration, vibrato, elasticity);
             tween.target = target;

@@ -12,16 +12,14 @@ namespace DG.Tweening
     {
         public enum AnimationType
         {
-            None,
-            Move,
             LocalMove,
             Scale
         }
 
-        public AnimationType animationType = AnimationType.Move;
+        public AnimationType animationType;
 
         /// <summary>
-        /// The end position (Move, LocalMove) or local scale (Scale); with isRelative, the change
+        /// The end local position (LocalMove) or local scale (Scale); with isRelative, the change
         /// added to the value the tween starts from.
         /// </summary>
         public Vector3 endValueV3;
@@ -48,7 +46,7 @@ namespace DG.Tweening
         {
             if (tween != null)
             {
-                tween.Kill(false);
+                tween.Kill();
                 tween = null;
             }
         }
@@ -84,42 +82,26 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// Plays the tween again from its start; with fromHere, from the target's current value. A
-        /// tween already killed (autoKill after completing) is built anew.
+        /// Plays the tween again from its start values (src only passes fromHere = false). A tween
+        /// already killed (autoKill after completing) is built anew.
         /// </summary>
-        public void DORestart(bool fromHere = false)
+        public void DORestart(bool fromHere)
         {
             if (tween == null || !tween.isActive)
             {
                 CreateTween();
-                if (tween != null)
-                {
-                    tween.Play();
-                }
+                tween.Play();
                 return;
             }
-            tween.Restart(fromHere);
+            tween.Restart();
         }
 
         private void CreateTween()
         {
             Transform target = transform;
-            Tweener created;
-            switch (animationType)
-            {
-                case AnimationType.Move:
-                    created = DOTween.To(() => target.position, value => target.position = value, endValueV3, duration, isRelative);
-                    break;
-                case AnimationType.LocalMove:
-                    created = DOTween.To(() => target.localPosition, value => target.localPosition = value, endValueV3, duration, isRelative);
-                    break;
-                case AnimationType.Scale:
-                    created = DOTween.To(() => target.localScale, value => target.localScale = value, endValueV3, duration, isRelative);
-                    break;
-                default:
-                    tween = null;
-                    return;
-            }
+            Tweener created = animationType == AnimationType.LocalMove
+                ? DOTween.To(() => target.localPosition, value => target.localPosition = value, endValueV3, duration, isRelative)
+                : DOTween.To(() => target.localScale, value => target.localScale = value, endValueV3, duration, isRelative);
 
             created.target = target;
             created.SetEase(easeType).SetLoops(loops, loopType).SetAutoKill(autoKill);

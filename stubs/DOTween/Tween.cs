@@ -57,7 +57,7 @@ namespace DG.Tweening
         /// <summary>
         /// Sets the animated value for the given eased progress of the current loop.
         /// </summary>
-        internal abstract void ApplyProgress(float easedProgress, int loopsDone);
+        internal abstract void ApplyProgress(float easedProgress);
 
         internal void Update(float deltaTime)
         {
@@ -68,7 +68,7 @@ namespace DG.Tweening
 
             if (TargetDestroyed())
             {
-                Kill(false);
+                Kill();
                 return;
             }
 
@@ -128,33 +128,13 @@ namespace DG.Tweening
                 Invoke(onComplete, "OnComplete");
                 if (autoKill && isActive)
                 {
-                    Kill(false);
+                    Kill();
                 }
             }
         }
 
-        internal void Kill(bool complete)
+        internal void Kill()
         {
-            if (!isActive)
-            {
-                return;
-            }
-
-            if (complete && !isComplete && loops >= 0)
-            {
-                if (DoStartup())
-                {
-                    completedLoops = Math.Max(0, loops - 1);
-                    position = duration;
-                    isComplete = true;
-                    isPlaying = false;
-                    if (Apply())
-                    {
-                        Invoke(onComplete, "OnComplete");
-                    }
-                }
-            }
-
             isActive = false;
             isPlaying = false;
         }
@@ -191,26 +171,15 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// Back to the start values, playing. With reevaluateStart the start values are read again
-        /// from the animated object when it next plays, instead of jumping back to the old ones.
+        /// Back to the start values, playing.
         /// </summary>
-        internal void Restart(bool reevaluateStart)
+        internal void Restart()
         {
             if (!isActive)
             {
                 return;
             }
-            if (reevaluateStart)
-            {
-                startupDone = false;
-                position = 0f;
-                completedLoops = 0;
-                isComplete = false;
-            }
-            else
-            {
-                GoToStart();
-            }
+            GoToStart();
             isPlaying = true;
         }
 
@@ -264,11 +233,10 @@ namespace DG.Tweening
             }
 
             float eased = EaseCurves.Evaluate(ease, fraction);
-            int loopsDone = loopType == LoopType.Incremental ? completedLoops : 0;
 
             try
             {
-                ApplyProgress(eased, loopsDone);
+                ApplyProgress(eased);
                 return true;
             }
             catch (Exception exception)
@@ -339,11 +307,9 @@ namespace DG.Tweening
             changeValue = Subtract(end, startValue);
         }
 
-        internal override void ApplyProgress(float easedProgress, int loopsDone)
+        internal override void ApplyProgress(float easedProgress)
         {
-            // start + change * (loops already done + progress of this loop); loopsDone is non-zero
-            // only for Incremental loops.
-            setter(blend(startValue, changeValue, loopsDone + easedProgress));
+            setter(blend(startValue, changeValue, easedProgress));
         }
 
         private T Subtract(T end, T start)
@@ -383,7 +349,7 @@ namespace DG.Tweening
             startValue = getter();
         }
 
-        internal override void ApplyProgress(float easedProgress, int loopsDone)
+        internal override void ApplyProgress(float easedProgress)
         {
             float wave = MathF.Sin(halfSwings * MathF.PI * easedProgress);
             if (wave < 0f)

@@ -28,13 +28,10 @@ namespace EnhancedUI.EnhancedScroller
     }
 
     /// <summary>
-    /// Base class of the views the scroller lays out. Views with the same cellIdentifier are
-    /// recycled for one another.
+    /// Base class of the views the scroller lays out.
     /// </summary>
     public class EnhancedScrollerCellView : MonoBehaviour
     {
-        public string cellIdentifier;
-
         /// <summary>
         /// Position of the view in the scroller's list of cells.
         /// </summary>
@@ -44,11 +41,6 @@ namespace EnhancedUI.EnhancedScroller
         /// Index of the data the view shows.
         /// </summary>
         [NonSerialized] public int dataIndex;
-
-        /// <summary>
-        /// True while the view is laid in the scroller, false while it waits to be recycled.
-        /// </summary>
-        [NonSerialized] public bool active;
 
         /// <summary>
         /// Redraws the view from its data; derived views override it.

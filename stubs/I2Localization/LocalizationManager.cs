@@ -38,8 +38,7 @@ namespace I2.Loc
         }
 
         /// <summary>
-        /// The term's text in the current language (the first language's text when that one is
-        /// empty); null for an unknown term, as I2 answers.
+        /// The term's text in the current language; null for an unknown term, as I2 answers.
         /// </summary>
         public static string GetTermTranslation(string Term)
         {
@@ -48,12 +47,7 @@ namespace I2.Loc
             {
                 return null;
             }
-
-            if (currentLanguageIndex < translations.Length && !string.IsNullOrEmpty(translations[currentLanguageIndex]))
-            {
-                return translations[currentLanguageIndex];
-            }
-            return translations.Length > 0 ? translations[0] : null;
+            return translations[currentLanguageIndex];
         }
 
         private static void EnsureLoaded()
@@ -69,44 +63,9 @@ namespace I2.Loc
             }
             loaded = true;
 
-            string wanted = WantedLanguageCode();
             List<string> languages = new List<string>();
             terms.Clear();
-
-            TextAsset source = Resources.Load<TextAsset>(SourceName);
-            if (source == null)
-            {
-                Debug.LogError("[I2Loc] language source Resources/" + SourceName + " not found");
-            }
-            else
-            {
-                try
-                {
-                    Read(source.text, languages);
-                }
-                catch (Exception exception) when (exception is JsonException || exception is InvalidOperationException || exception is FormatException)
-                {
-                    Debug.LogError("[I2Loc] language source " + SourceName + " could not be read: " + exception.Message);
-                    languages.Clear();
-                    terms.Clear();
-                }
-            }
-
-            currentLanguageIndex = FindLanguage(languages, wanted);
-            if (currentLanguageIndex < 0)
-            {
-                currentLanguageIndex = 0;
-                currentLanguageCode = languages.Count > 0 ? languages[0] : wanted;
-            }
-            else
-            {
-                currentLanguageCode = languages[currentLanguageIndex];
-            }
-        }
-
-        private static void Read(string json, List<string> languages)
-        {
-            using (JsonDocument document = JsonDocument.Parse(json))
+            using (JsonDocument document = JsonDocument.Parse(Resources.Load<TextAsset>(SourceName).text))
             {
                 JsonElement root = document.RootElement;
                 foreach (JsonElement language in root.GetProperty("languages").EnumerateArray())
@@ -119,44 +78,21 @@ namespace I2.Loc
                     List<string> texts = new List<string>();
                     foreach (JsonElement text in term.Value.EnumerateArray())
                     {
-                        texts.Add(text.ValueKind == JsonValueKind.String ? text.GetString() : null);
+                        texts.Add(text.GetString());
                     }
                     terms[term.Name] = texts.ToArray();
                 }
             }
-        }
 
-        /// <summary>
-        /// The language asked for: the setting, else the system UI language; an unknown or empty
-        /// one ("iv" is the invariant culture's) is English.
-        /// </summary>
-        private static string WantedLanguageCode()
-        {
-            string code = Environment.GetEnvironmentVariable(LanguageSetting);
-            if (string.IsNullOrWhiteSpace(code))
+            // The setting, else the system UI language; "ru-RU" matches "ru" too.
+            string wanted = Environment.GetEnvironmentVariable(LanguageSetting);
+            if (string.IsNullOrWhiteSpace(wanted))
             {
-                code = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+                wanted = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
             }
-            code = (code ?? "").Trim();
-            if (code.Length == 0 || code == "iv")
-            {
-                code = "en";
-            }
-            return code;
-        }
-
-        /// <summary>
-        /// Index of the language with that code, matching "ru-RU" to "ru" too; -1 when absent.
-        /// </summary>
-        private static int FindLanguage(List<string> languages, string code)
-        {
-            int exact = languages.FindIndex(language => string.Equals(language, code, StringComparison.OrdinalIgnoreCase));
-            if (exact >= 0)
-            {
-                return exact;
-            }
-            string baseCode = code.Split('-', '_')[0];
-            return languages.FindIndex(language => string.Equals(language.Split('-', '_')[0], baseCode, StringComparison.OrdinalIgnoreCase));
+            string baseCode = wanted.Trim().Split('-', '_')[0];
+            currentLanguageIndex = Math.Max(0, languages.FindIndex(language => string.Equals(language, baseCode, StringComparison.OrdinalIgnoreCase)));
+            currentLanguageCode = languages[currentLanguageIndex];
         }
 
         private static void Forget()

@@ -52,32 +52,27 @@ namespace DarkTonic.MasterAudio
         }
 
         /// <summary>
-        /// Plays a sound of the group once. False when there is no live MasterAudio.
+        /// Plays a sound of the group once.
         /// </summary>
-        public static bool PlaySoundAndForget(string soundGroupName, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null)
+        public static void PlaySoundAndForget(string soundGroupName, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null)
         {
             MasterAudio live = Instance;
-            if (live == null || string.IsNullOrEmpty(soundGroupName))
+            if (live != null && !string.IsNullOrEmpty(soundGroupName))
             {
-                return false;
+                live.Play(soundGroupName, null);
             }
-            live.Play(soundGroupName, null);
-            return true;
         }
 
         /// <summary>
-        /// Plays a sound of the group once at the transform's position. False when there is no live
-        /// MasterAudio.
+        /// Plays a sound of the group once at the transform's position.
         /// </summary>
-        public static bool PlaySound3DAtTransformAndForget(string soundGroupName, Transform sourceTrans, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null)
+        public static void PlaySound3DAtTransformAndForget(string soundGroupName, Transform sourceTrans)
         {
             MasterAudio live = Instance;
-            if (live == null || string.IsNullOrEmpty(soundGroupName))
+            if (live != null && !string.IsNullOrEmpty(soundGroupName))
             {
-                return false;
+                live.Play(soundGroupName, sourceTrans);
             }
-            live.Play(soundGroupName, sourceTrans);
-            return true;
         }
 
         /// <summary>
@@ -140,15 +135,6 @@ namespace DarkTonic.MasterAudio
             }
             live.mixerMuted = false;
             Debug.Log("[MasterAudio] unmute everything");
-        }
-
-        /// <summary>
-        /// True while a sound of the group plays (from its play until a stop of it).
-        /// </summary>
-        public static bool IsSoundGroupPlaying(string soundGroupName)
-        {
-            MasterAudio live = Instance;
-            return live != null && live.playing.Exists(sound => sound.GroupName == soundGroupName);
         }
 
         private void Play(string soundGroupName, Transform sourceTransform)

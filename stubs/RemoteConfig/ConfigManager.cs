@@ -9,17 +9,8 @@ namespace Unity.RemoteConfig
 {
     public enum ConfigRequestStatus
     {
-        None,
         Failed,
-        Success,
-        Pending
-    }
-
-    public enum ConfigOrigin
-    {
-        Default,
-        Cached,
-        Remote
+        Success
     }
 
     /// <summary>
@@ -27,7 +18,6 @@ namespace Unity.RemoteConfig
     /// </summary>
     public struct ConfigResponse
     {
-        public ConfigOrigin requestOrigin;
         public ConfigRequestStatus status;
     }
 
@@ -55,13 +45,11 @@ namespace Unity.RemoteConfig
         /// </summary>
         public static RuntimeConfig appConfig { get; private set; } = new RuntimeConfig(null);
 
-        public static string environmentID { get; private set; }
-
-        public static ConfigRequestStatus requestStatus { get; private set; } = ConfigRequestStatus.None;
-
+        /// <summary>
+        /// Picks the service's environment; the file is the only one, so nothing changes.
+        /// </summary>
         public static void SetEnvironmentID(string environmentID)
         {
-            ConfigManager.environmentID = environmentID;
         }
 
         /// <summary>
@@ -122,12 +110,10 @@ namespace Unity.RemoteConfig
             pendingConfig = config;
             pendingResponse = new ConfigResponse
             {
-                status = config != null ? ConfigRequestStatus.Success : ConfigRequestStatus.Failed,
-                requestOrigin = config != null ? ConfigOrigin.Remote : ConfigOrigin.Default
+                status = config != null ? ConfigRequestStatus.Success : ConfigRequestStatus.Failed
             };
             fetchPending = true;
             pendingDetail = detail;
-            requestStatus = ConfigRequestStatus.Pending;
         }
 
         private static void Hook()
@@ -153,7 +139,6 @@ namespace Unity.RemoteConfig
                 appConfig = pendingConfig;
             }
             pendingConfig = null;
-            requestStatus = pendingResponse.status;
             Debug.Log("[RemoteConfig] fetch " + pendingResponse.status + ": " + pendingDetail);
 
             Action<ConfigResponse> handlers = FetchCompleted;
@@ -169,8 +154,6 @@ namespace Unity.RemoteConfig
             fetchPending = false;
             pendingConfig = null;
             appConfig = new RuntimeConfig(null);
-            requestStatus = ConfigRequestStatus.None;
-            environmentID = null;
         }
     }
 
@@ -187,62 +170,40 @@ namespace Unity.RemoteConfig
             this.values = values ?? new Dictionary<string, JsonElement>();
         }
 
-        public bool HasKey(string key)
+        public string GetString(string key, string defaultValue)
         {
-            return key != null && values.ContainsKey(key);
-        }
-
-        public string[] GetKeys()
-        {
-            string[] keys = new string[values.Count];
-            values.Keys.CopyTo(keys, 0);
-            return keys;
-        }
-
-        public string GetString(string key, string defaultValue = "")
-        {
-            if (TryGet(key, out JsonElement value) && value.ValueKind == JsonValueKind.String)
+            if (values.TryGetValue(key, out JsonElement value) && value.ValueKind == JsonValueKind.String)
             {
                 return value.GetString();
             }
             return defaultValue;
         }
 
-        public int GetInt(string key, int defaultValue = 0)
+        public int GetInt(string key, int defaultValue)
         {
-            if (TryGet(key, out JsonElement value) && value.ValueKind == JsonValueKind.Number && value.TryGetInt32(out int number))
+            if (values.TryGetValue(key, out JsonElement value) && value.ValueKind == JsonValueKind.Number && value.TryGetInt32(out int number))
             {
                 return number;
             }
             return defaultValue;
         }
 
-        public float GetFloat(string key, float defaultValue = 0f)
+        public float GetFloat(string key, float defaultValue)
         {
-            if (TryGet(key, out JsonElement value) && value.ValueKind == JsonValueKind.Number && value.TryGetDouble(out double number))
+            if (values.TryGetValue(key, out JsonElement value) && value.ValueKind == JsonValueKind.Number && value.TryGetDouble(out double number))
             {
                 return (float)number;
             }
             return defaultValue;
         }
 
-        public bool GetBool(string key, bool defaultValue = false)
+        public bool GetBool(string key, bool defaultValue)
         {
-            if (TryGet(key, out JsonElement value) && (value.ValueKind == JsonValueKind.True || value.ValueKind == JsonValueKind.False))
+            if (values.TryGetValue(key, out JsonElement value) && (value.ValueKind == JsonValueKind.True || value.ValueKind == JsonValueKind.False))
             {
                 return value.GetBoolean();
             }
             return defaultValue;
-        }
-
-        private bool TryGet(string key, out JsonElement value)
-        {
-            if (key == null)
-            {
-                value = default(JsonElement);
-                return false;
-            }
-            return values.TryGetValue(key, out value);
         }
     }
 }

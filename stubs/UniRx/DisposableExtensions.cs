@@ -1,5 +1,6 @@
 // Stand-in for UniRx: AddTo, tying a subscription's life to a GameObject.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace UniRx
@@ -37,13 +38,8 @@ namespace UniRx.Triggers
     /// </summary>
     public class ObservableDestroyTrigger : MonoBehaviour
     {
-        [NonSerialized] private CompositeDisposable disposablesOnDestroy;
+        [NonSerialized] private readonly List<IDisposable> disposablesOnDestroy = new List<IDisposable>();
         [NonSerialized] private bool calledDestroy;
-
-        public bool IsCalledOnDestroy
-        {
-            get { return calledDestroy; }
-        }
 
         public void AddDisposableOnDestroy(IDisposable disposable)
         {
@@ -51,10 +47,6 @@ namespace UniRx.Triggers
             {
                 disposable.Dispose();
                 return;
-            }
-            if (disposablesOnDestroy == null)
-            {
-                disposablesOnDestroy = new CompositeDisposable();
             }
             disposablesOnDestroy.Add(disposable);
         }
@@ -66,10 +58,11 @@ namespace UniRx.Triggers
                 return;
             }
             calledDestroy = true;
-            if (disposablesOnDestroy != null)
+            foreach (IDisposable disposable in disposablesOnDestroy)
             {
-                disposablesOnDestroy.Dispose();
+                disposable.Dispose();
             }
+            disposablesOnDestroy.Clear();
         }
     }
 }

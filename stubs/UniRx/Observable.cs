@@ -28,10 +28,6 @@ namespace UniRx
 
             public IDisposable Subscribe(IObserver<long> observer)
             {
-                if (observer == null)
-                {
-                    throw new ArgumentNullException(nameof(observer));
-                }
                 FrameTimers.PendingTimer timer = FrameTimers.Add((float)dueTime.TotalSeconds, observer);
                 return Disposable.Create(() => FrameTimers.Remove(timer));
             }

@@ -12,63 +12,30 @@ namespace UniRx
         /// </summary>
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext)
         {
-            return source.Subscribe(new ActionObserver<T>(onNext, ThrowError, null));
+            return source.Subscribe(new ActionObserver<T>(onNext));
         }
 
-        private static void ThrowError(Exception error)
-        {
-            ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        /// <summary>
-        /// Calls the given actions; after an error or completion it calls nothing more.
-        /// </summary>
         private sealed class ActionObserver<T> : IObserver<T>
         {
             private readonly Action<T> onNext;
-            private readonly Action<Exception> onError;
-            private readonly Action onCompleted;
-            private bool isStopped;
 
-            internal ActionObserver(Action<T> onNext, Action<Exception> onError, Action onCompleted)
+            internal ActionObserver(Action<T> onNext)
             {
                 this.onNext = onNext;
-                this.onError = onError;
-                this.onCompleted = onCompleted;
             }
 
             public void OnNext(T value)
             {
-                if (!isStopped && onNext != null)
-                {
-                    onNext(value);
-                }
+                onNext(value);
             }
 
             public void OnError(Exception error)
             {
-                if (isStopped)
-                {
-                    return;
-                }
-                isStopped = true;
-                if (onError != null)
-                {
-                    onError(error);
-                }
+                ExceptionDispatchInfo.Capture(error).Throw();
             }
 
             public void OnCompleted()
             {
-                if (isStopped)
-                {
-                    return;
-                }
-                isStopped = true;
-                if (onCompleted != null)
-                {
-                    onCompleted();
-                }
             }
         }
     }

@@ -9,11 +9,6 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
-    {
-    }
-
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public abstract class PropertyAttribute : Attribute
     {
@@ -31,28 +26,6 @@ namespace UnityEngine
         public SpaceAttribute(float height)
         {
             this.height = height;
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
-    public class HeaderAttribute : PropertyAttribute
-    {
-        public readonly string header;
-
-        public HeaderAttribute(string header)
-        {
-            this.header = header;
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public class TooltipAttribute : PropertyAttribute
-    {
-        public readonly string tooltip;
-
-        public TooltipAttribute(string tooltip)
-        {
-            this.tooltip = tooltip;
         }
     }
 
@@ -75,8 +48,6 @@ namespace UnityEngine
         public string fileName { get; set; }
 
         public string menuName { get; set; }
-
-        public int order { get; set; }
     }
 
     /// <summary>AddComponent first adds the required components the object lacks.</summary>
@@ -89,26 +60,6 @@ namespace UnityEngine
         {
             requiredTypes = new[] { requiredComponent };
         }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            requiredTypes = new[] { requiredComponent, requiredComponent2 };
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            requiredTypes = new[] { requiredComponent, requiredComponent2, requiredComponent3 };
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
-    public sealed class DisallowMultipleComponent : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
-    public sealed class ExecuteInEditMode : Attribute
-    {
     }
 
     public enum RuntimeInitializeLoadType

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Bounds, an axis-aligned box value type.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -28,12 +27,6 @@ namespace UnityEngine
             set => m_Extents = value * 0.5f;
         }
 
-        public Vector3 extents
-        {
-            get => m_Extents;
-            set => m_Extents = value;
-        }
-
         public Vector3 min
         {
             get => m_Center - m_Extents;
@@ -52,46 +45,10 @@ namespace UnityEngine
             m_Center = min + m_Extents;
         }
 
-        public void Encapsulate(Vector3 point) => SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-
-        public void Encapsulate(Bounds bounds)
-        {
-            Encapsulate(bounds.min);
-            Encapsulate(bounds.max);
-        }
-
-        public void Expand(float amount) => m_Extents += new Vector3(amount, amount, amount) * 0.5f;
-
-        public bool Contains(Vector3 point)
-        {
-            Vector3 low = min;
-            Vector3 high = max;
-            return point.x >= low.x && point.x <= high.x && point.y >= low.y && point.y <= high.y && point.z >= low.z && point.z <= high.z;
-        }
-
-        public bool Intersects(Bounds bounds)
-        {
-            Vector3 low = min;
-            Vector3 high = max;
-            Vector3 otherLow = bounds.min;
-            Vector3 otherHigh = bounds.max;
-            return low.x <= otherHigh.x && high.x >= otherLow.x && low.y <= otherHigh.y && high.y >= otherLow.y
-                && low.z <= otherHigh.z && high.z >= otherLow.z;
-        }
-
-        public Vector3 ClosestPoint(Vector3 point) => Vector3.Min(Vector3.Max(point, min), max);
-
-        public static bool operator ==(Bounds left, Bounds right) => left.center == right.center && left.extents == right.extents;
-
-        public static bool operator !=(Bounds left, Bounds right) => !(left == right);
-
         public bool Equals(Bounds other) => m_Center.Equals(other.m_Center) && m_Extents.Equals(other.m_Extents);
 
         public override bool Equals(object other) => other is Bounds bounds && Equals(bounds);
 
         public override int GetHashCode() => m_Center.GetHashCode() ^ (m_Extents.GetHashCode() << 2);
-
-        public override string ToString() =>
-            "Center: " + m_Center.ToString("F2") + ", Extents: " + m_Extents.ToString("F2");
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Collider and BoxCollider, the boxes PhysicsWorld tests.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -47,11 +46,6 @@ namespace UnityEngine
                 return null;
             }
         }
-
-        /// <summary>The world axis-aligned box around the collider (empty at the object's position for a plain Collider).</summary>
-        public Bounds bounds => ComputeWorldBounds();
-
-        public Vector3 ClosestPoint(Vector3 position) => ComputeWorldBounds().ClosestPoint(position);
 
         internal virtual Bounds ComputeWorldBounds() => new Bounds(transform.position, Vector3.zero);
     }

@@ -12,12 +12,6 @@ namespace UnityEngine
 
         public Transform transform => owner?.transform;
 
-        public string tag
-        {
-            get => owner.tag;
-            set => owner.tag = value;
-        }
-
         internal override string GetName() => owner != null ? owner.name : base.GetName();
 
         internal override void SetName(string value)
@@ -36,8 +30,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => owner.GetComponent<T>();
 
-        public Component GetComponent(Type type) => owner.GetComponent(type);
-
         public T[] GetComponents<T>() => owner.GetComponents<T>();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
@@ -45,14 +37,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
 
         public T GetComponentInParent<T>(bool includeInactive = false) => owner.GetComponentInParent<T>(includeInactive);
-
-        public void SendMessage(string methodName) => owner.SendMessage(methodName);
-
-        public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => owner.SendMessage(methodName, options);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => owner.SendMessage(methodName, value, options);
     }
 
     public class Behaviour : Component
@@ -73,19 +57,6 @@ namespace UnityEngine
                 {
                     LifeCycle.RefreshBehaviour(behaviour);
                 }
-            }
-        }
-
-        /// <summary>Enabled on an active scene object (for a MonoBehaviour: OnEnable has been given).</summary>
-        public bool isActiveAndEnabled
-        {
-            get
-            {
-                if (this is MonoBehaviour behaviour)
-                {
-                    return behaviour.enabledLive;
-                }
-                return m_Enabled && owner != null && owner.IsInScene && owner.activeInHierarchy;
             }
         }
     }
@@ -118,11 +89,6 @@ namespace UnityEngine
             {
                 CoroutineScheduler.Stop(routine);
             }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            CoroutineScheduler.Stop(this, routine);
         }
 
         public void StopAllCoroutines()

@@ -51,48 +51,6 @@ namespace UnityEngine
         public override bool keepWaiting => !predicate();
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting => predicate();
-    }
-
-    /// <summary>Resumes once that many seconds of unscaled time have passed.</summary>
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private double endTime = -1;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-        }
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (endTime < 0)
-                {
-                    endTime = Time.unscaledTimeAsDouble + waitTime;
-                }
-                if (Time.unscaledTimeAsDouble < endTime)
-                {
-                    return true;
-                }
-                endTime = -1;
-                return false;
-            }
-        }
-    }
-
     /// <summary>A running coroutine; yielding it waits for its end.</summary>
     public sealed class Coroutine : YieldInstruction
     {
@@ -129,17 +87,6 @@ namespace UnityEngine
         {
             coroutine.finished = true;
             running.Remove(coroutine);
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine coroutine in running.ToArray())
-            {
-                if (coroutine.owner == owner && coroutine.routine == routine)
-                {
-                    Stop(coroutine);
-                }
-            }
         }
 
         internal static void StopAll(MonoBehaviour owner)

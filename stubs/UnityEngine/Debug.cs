@@ -30,11 +30,7 @@ namespace UnityEngine
     {
         public static ILogger unityLogger { get; } = new Logger();
 
-        public static bool isDebugBuild => true;
-
         public static void Log(object message) => Write(LogType.Log, message);
-
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
 
         public static void LogWarning(object message) => Write(LogType.Warning, message);
 
@@ -43,10 +39,6 @@ namespace UnityEngine
         public static void LogError(object message) => Write(LogType.Error, message);
 
         public static void LogError(object message, Object context) => Write(LogType.Error, message);
-
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
-
-        public static void LogFormat(Object context, string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
 
         public static void LogException(Exception exception) => LogException(exception, null);
 

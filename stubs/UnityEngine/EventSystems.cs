@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.EventSystems, pointer events and the event system.
-using System;
 
 namespace UnityEngine.EventSystems
 {
@@ -14,19 +13,6 @@ namespace UnityEngine.EventSystems
 
     public abstract class AbstractEventData
     {
-        protected bool m_Used;
-
-        public virtual bool used => m_Used;
-
-        public virtual void Use()
-        {
-            m_Used = true;
-        }
-
-        public virtual void Reset()
-        {
-            m_Used = false;
-        }
     }
 
     public class BaseEventData : AbstractEventData
@@ -37,10 +23,6 @@ namespace UnityEngine.EventSystems
         {
             this.eventSystem = eventSystem;
         }
-
-        public GameObject selectedObject { get; set; }
-
-        protected EventSystem currentEventSystem => eventSystem;
     }
 
     public class PointerEventData : BaseEventData
@@ -54,35 +36,10 @@ namespace UnityEngine.EventSystems
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
-            eligibleForClick = false;
-            pointerId = -1;
-            clickCount = 0;
             button = InputButton.Left;
         }
 
-        public int pointerId { get; set; }
-
-        public Vector2 position { get; set; }
-
-        public Vector2 delta { get; set; }
-
-        public Vector2 pressPosition { get; set; }
-
-        public float clickTime { get; set; }
-
-        public int clickCount { get; set; }
-
-        public bool eligibleForClick { get; set; }
-
         public InputButton button { get; set; }
-
-        public GameObject pointerEnter { get; set; }
-
-        public GameObject pointerPress { get; set; }
-
-        public GameObject pointerClick { get; set; }
-
-        public override string ToString() => "<b>Position</b>: " + position + "\n<b>button</b>: " + button;
     }
 
     /// <summary>Base of the UI components: active while enabled on an active object.</summary>

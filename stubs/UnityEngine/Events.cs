@@ -10,8 +10,6 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-
     /// <summary>
     /// One inspector listener: a method, found by name on the target, called with no argument, with
     /// a fixed int, or with the event's own argument when the method takes one.
@@ -35,10 +33,6 @@ namespace UnityEngine.Events
             this.hasIntArgument = hasIntArgument;
             this.intArgument = intArgument;
         }
-
-        internal Object Target => target;
-
-        internal string MethodName => methodName;
 
         /// <summary>Calls the method; a destroyed or missing target is skipped, as in Unity.</summary>
         internal void Invoke(object eventArgument, Type eventArgumentType)
@@ -107,12 +101,6 @@ namespace UnityEngine.Events
 
         [NonSerialized] private List<Delegate> runtimeCalls;
 
-        public int GetPersistentEventCount() => persistentCalls == null ? 0 : persistentCalls.Count;
-
-        public Object GetPersistentTarget(int index) => persistentCalls[index].Target;
-
-        public string GetPersistentMethodName(int index) => persistentCalls[index].MethodName;
-
         /// <summary>The editor's way to wire a method of a scene or prefab object (UnityEventTools.AddPersistentListener).</summary>
         public void AddPersistentListener(UnityAction call)
         {
@@ -123,17 +111,6 @@ namespace UnityEngine.Events
         public void AddPersistentListener(UnityAction<int> call, int argument)
         {
             AddPersistent(call, true, argument);
-        }
-
-        public void RemoveAllPersistentListeners()
-        {
-            persistentCalls?.Clear();
-        }
-
-        /// <summary>Removes the runtime listeners only; the persistent ones stay.</summary>
-        public void RemoveAllListeners()
-        {
-            runtimeCalls?.Clear();
         }
 
         protected void AddPersistent(Delegate call, bool hasIntArgument, int argument)
@@ -166,19 +143,6 @@ namespace UnityEngine.Events
             runtimeCalls.Add(call);
         }
 
-        protected void RemoveRuntime(Delegate call)
-        {
-            if (runtimeCalls == null || call == null)
-            {
-                return;
-            }
-            int index = runtimeCalls.FindIndex(existing => existing.Equals(call));
-            if (index >= 0)
-            {
-                runtimeCalls.RemoveAt(index);
-            }
-        }
-
         /// <summary>Persistent listeners first, then a snapshot of the runtime ones.</summary>
         protected void InvokeAll(object argument, Type argumentType, Action<Delegate> invokeRuntime)
         {
@@ -204,21 +168,12 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) => AddRuntime(call);
 
-        public void RemoveListener(UnityAction call) => RemoveRuntime(call);
-
         public void Invoke() => InvokeAll(null, null, call => ((UnityAction)call)());
     }
 
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) => AddRuntime(call);
-
-        public void RemoveListener(UnityAction<T0> call) => RemoveRuntime(call);
-
-        /// <summary>Wires a method that receives the event's argument (a dynamic persistent listener).</summary>
-        public void AddPersistentListener(UnityAction<T0> call) => AddPersistent(call, false, 0);
-
         public void Invoke(T0 arg0) => InvokeAll(arg0, typeof(T0), call => ((UnityAction<T0>)call)(arg0));
     }
 }

@@ -58,8 +58,6 @@ namespace UnityEngine
 
         public Transform transform => transformComponent;
 
-        public GameObject gameObject => this;
-
         public string tag
         {
             get => tagName;
@@ -123,36 +121,6 @@ namespace UnityEngine
         internal void SetActiveRaw(bool value) => activeFlag = value;
 
         public bool CompareTag(string tag) => tagName == tag;
-
-        public static GameObject Find(string name)
-        {
-            if (name == null)
-            {
-                return null;
-            }
-            string[] path = name.Trim('/').Split('/');
-            foreach (GameObject candidate in LifeCycle.Objects.ToArray())
-            {
-                if (candidate.isDestroyed || candidate.objectName != path[0] || !candidate.IsInScene || !candidate.activeInHierarchy)
-                {
-                    continue;
-                }
-                if (path.Length == 1)
-                {
-                    return candidate;
-                }
-                if (name.StartsWith("/") && candidate.transformComponent.parent != null)
-                {
-                    continue;
-                }
-                Transform found = candidate.transformComponent.Find(string.Join("/", path, 1, path.Length - 1));
-                if (found != null && found.gameObject.activeInHierarchy)
-                {
-                    return found.gameObject;
-                }
-            }
-            return null;
-        }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -310,12 +278,6 @@ namespace UnityEngine
             }
             return default;
         }
-
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
         /// <summary>Calls the method of that name (private included, with 0 or 1 parameter) on every MonoBehaviour of the object.</summary>
         public void SendMessage(string methodName, object value, SendMessageOptions options)

@@ -30,52 +30,20 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) => IsPressed(key);
 
-        public static bool GetKeyDown(KeyCode key) => IsPressed(key);
-
         public static bool GetKeyUp(KeyCode key) => IsPressed(key);
 
-        public static bool GetMouseButton(int button) => button == 0 && touch;
-
         public static bool GetMouseButtonDown(int button) => button == 0 && touch;
-
-        public static bool GetMouseButtonUp(int button) => button == 0 && touch;
-
-        /// <summary>Touches land in the middle of the screen.</summary>
-        public static Vector3 mousePosition => new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
-
-        public static int touchCount => touch ? 1 : 0;
-
-        public static bool anyKey => touch || keys.Count > 0;
-
-        public static bool anyKeyDown => touch || keys.Count > 0;
 
         private static bool IsPressed(KeyCode key) => keys.Contains(key) || (key == KeyCode.Mouse0 && touch);
     }
 
     public enum KeyCode
     {
-        None = 0,
         Backspace = 8,
         Tab = 9,
-        Clear = 12,
         Return = 13,
-        Pause = 19,
         Escape = 27,
         Space = 32,
-        Exclaim = 33,
-        DoubleQuote = 34,
-        Hash = 35,
-        Dollar = 36,
-        Ampersand = 38,
-        Quote = 39,
-        LeftParen = 40,
-        RightParen = 41,
-        Asterisk = 42,
-        Plus = 43,
-        Comma = 44,
-        Minus = 45,
-        Period = 46,
-        Slash = 47,
         Alpha0 = 48,
         Alpha1 = 49,
         Alpha2 = 50,
@@ -86,18 +54,6 @@ namespace UnityEngine
         Alpha7 = 55,
         Alpha8 = 56,
         Alpha9 = 57,
-        Colon = 58,
-        Semicolon = 59,
-        Less = 60,
-        Greater = 62,
-        Question = 63,
-        At = 64,
-        LeftBracket = 91,
-        Backslash = 92,
-        RightBracket = 93,
-        Caret = 94,
-        Underscore = 95,
-        BackQuote = 96,
         A = 97,
         B = 98,
         C = 99,
@@ -124,45 +80,12 @@ namespace UnityEngine
         X = 120,
         Y = 121,
         Z = 122,
-        Delete = 127,
-        Keypad0 = 256,
-        Keypad1 = 257,
-        Keypad2 = 258,
-        Keypad3 = 259,
-        Keypad4 = 260,
-        Keypad5 = 261,
-        Keypad6 = 262,
-        Keypad7 = 263,
-        Keypad8 = 264,
-        Keypad9 = 265,
-        KeypadEnter = 271,
         UpArrow = 273,
         DownArrow = 274,
         RightArrow = 275,
         LeftArrow = 276,
-        Insert = 277,
-        Home = 278,
-        End = 279,
-        PageUp = 280,
-        PageDown = 281,
-        F1 = 282,
-        F2 = 283,
-        F3 = 284,
-        F4 = 285,
-        F5 = 286,
-        F6 = 287,
-        F7 = 288,
-        F8 = 289,
-        F9 = 290,
-        F10 = 291,
-        F11 = 292,
-        F12 = 293,
         RightShift = 303,
         LeftShift = 304,
-        RightControl = 305,
-        LeftControl = 306,
-        RightAlt = 307,
-        LeftAlt = 308,
         Mouse0 = 323,
         Mouse1 = 324,
         Mouse2 = 325

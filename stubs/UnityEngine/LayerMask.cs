@@ -9,27 +9,6 @@ namespace UnityEngine
         /// <summary>Layer names by index: Unity's built-in layers plus the project's Ground and IgnoreCollision.</summary>
         private static readonly string[] LayerNames = CreateLayerNames();
 
-        [SerializeField] private int m_Mask;
-
-        public int value
-        {
-            get => m_Mask;
-            set => m_Mask = value;
-        }
-
-        public static implicit operator int(LayerMask mask) => mask.m_Mask;
-
-        public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= LayerNames.Length)
-            {
-                return string.Empty;
-            }
-            return LayerNames[layer] ?? string.Empty;
-        }
-
         public static int NameToLayer(string layerName)
         {
             if (string.IsNullOrEmpty(layerName))
@@ -44,24 +23,6 @@ namespace UnityEngine
                 }
             }
             return -1;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            if (layerNames == null)
-            {
-                throw new ArgumentNullException(nameof(layerNames));
-            }
-            int mask = 0;
-            foreach (string layerName in layerNames)
-            {
-                int layer = NameToLayer(layerName);
-                if (layer != -1)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
         }
 
         private static string[] CreateLayerNames()

@@ -6,10 +6,6 @@ namespace UnityEngine
 {
     public class Shader : Object
     {
-        public Shader()
-        {
-        }
-
         /// <summary>Any name is found: there are no real shaders, only their names.</summary>
         public static Shader Find(string name)
         {
@@ -64,18 +60,6 @@ namespace UnityEngine
             m_RenderQueue = source.m_RenderQueue;
         }
 
-        public Shader shader
-        {
-            get => m_Shader;
-            set => m_Shader = value;
-        }
-
-        public int renderQueue
-        {
-            get => m_RenderQueue;
-            set => m_RenderQueue = value;
-        }
-
         public Color color
         {
             get => GetColor(MainColorName);
@@ -100,9 +84,6 @@ namespace UnityEngine
             set => SetTextureScale(MainTextureName, value);
         }
 
-        public bool HasProperty(string propertyName) =>
-            colorNames.Contains(propertyName) || floatNames.Contains(propertyName) || textureNames.Contains(propertyName);
-
         public void SetColor(string propertyName, Color value)
         {
             int index = colorNames.IndexOf(propertyName);
@@ -123,30 +104,6 @@ namespace UnityEngine
             int index = colorNames.IndexOf(propertyName);
             return index < 0 ? new Color(0f, 0f, 0f, 0f) : colorValues[index];
         }
-
-        public void SetFloat(string propertyName, float value)
-        {
-            int index = floatNames.IndexOf(propertyName);
-            if (index < 0)
-            {
-                floatNames.Add(propertyName);
-                floatValues.Add(value);
-            }
-            else
-            {
-                floatValues[index] = value;
-            }
-        }
-
-        public float GetFloat(string propertyName)
-        {
-            int index = floatNames.IndexOf(propertyName);
-            return index < 0 ? 0f : floatValues[index];
-        }
-
-        public void SetInt(string propertyName, int value) => SetFloat(propertyName, value);
-
-        public int GetInt(string propertyName) => (int)GetFloat(propertyName);
 
         public void SetTexture(string propertyName, Texture value) => textureValues[TextureSlot(propertyName)] = value;
 
@@ -224,24 +181,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        [SerializeField] private Texture2D m_Texture;
-        [SerializeField] private Rect m_Rect;
-        [SerializeField] private Vector2 m_Pivot;
-
-        public Sprite()
-        {
-        }
-
-        public Texture2D texture => m_Texture;
-
-        public Rect rect => m_Rect;
-
-        public Vector2 pivot => m_Pivot;
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite { m_Texture = texture, m_Rect = rect, m_Pivot = pivot, name = texture != null ? texture.name : string.Empty };
-        }
     }
 
     public class Font : Object

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Object, the base of every engine object (Instantiate, Destroy, null once destroyed).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -23,8 +22,6 @@ namespace UnityEngine
         internal virtual string GetName() => objectName;
 
         internal virtual void SetName(string value) => objectName = value;
-
-        public int GetInstanceID() => instanceId;
 
         public override string ToString() => isDestroyed ? "null" : name + " (" + GetType().FullName + ")";
 
@@ -81,11 +78,6 @@ namespace UnityEngine
             return (T)ObjectCloner.Clone(original, parent, false, true, position, rotation);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return ObjectCloner.Clone(original, null, false, false, default, default);
-        }
-
         /// <summary>Destroys the object at the end of the frame (or after t seconds of game time).</summary>
         public static void Destroy(Object obj, float t = 0f)
         {
@@ -94,15 +86,6 @@ namespace UnityEngine
                 return;
             }
             LifeCycle.ScheduleDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
-        {
-            LifeCycle.DestroyNow(obj);
-        }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
         }
 
         /// <summary>Components of type T (a class or an interface) on active scene objects, in creation order.</summary>

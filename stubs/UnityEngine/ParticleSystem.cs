@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: ParticleSystem, its play state and particle count (nothing is drawn).
+// Stand-in for the Unity engine: ParticleSystem, its play state (nothing is drawn, so nothing is emitted).
 using System;
 
 namespace UnityEngine
@@ -13,24 +13,11 @@ namespace UnityEngine
         [NonSerialized] private bool controlled;
         [NonSerialized] private bool playing;
         [NonSerialized] private float playStartTime;
-        [NonSerialized] private int emitted;
 
         public bool playOnAwake
         {
             get => m_PlayOnAwake;
             set => m_PlayOnAwake = value;
-        }
-
-        public bool loop
-        {
-            get => m_Looping;
-            set => m_Looping = value;
-        }
-
-        public float duration
-        {
-            get => m_Duration;
-            set => m_Duration = value;
         }
 
         /// <summary>Playing and on an active scene object; a non-looping system stops after its duration.</summary>
@@ -51,13 +38,6 @@ namespace UnityEngine
                 return m_Looping || !controlled || Time.time - playStartTime < m_Duration;
             }
         }
-
-        public bool isStopped => !isPlaying;
-
-        public bool isEmitting => isPlaying;
-
-        /// <summary>The particles emitted by Emit since the last Clear.</summary>
-        public int particleCount => emitted;
 
         public void Play() => Play(true);
 
@@ -84,25 +64,8 @@ namespace UnityEngine
             }
         }
 
-        public void Pause() => Stop(true);
-
-        public void Clear() => Clear(true);
-
-        public void Clear(bool withChildren)
-        {
-            emitted = 0;
-            if (withChildren)
-            {
-                ForEachChildSystem(system => system.Clear(false));
-            }
-        }
-
         public void Emit(int count)
         {
-            if (count > 0)
-            {
-                emitted += count;
-            }
         }
 
         private void ForEachChildSystem(Action<ParticleSystem> action)

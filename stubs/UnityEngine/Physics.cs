@@ -274,7 +274,7 @@ namespace UnityEngine
             {
                 if (overlap.x > 0f && overlap.y > 0f && overlap.z > 0f && !current.ContainsKey(key))
                 {
-                    current[key] = new Contact(first, second, true, Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero);
+                    current[key] = new Contact(first, second, true, Vector3.zero);
                 }
                 return false;
             }
@@ -302,9 +302,6 @@ namespace UnityEngine
             float sign = firstCenter[axis] >= secondCenter[axis] ? 1f : -1f;
             Vector3 normal = Vector3.zero;
             normal[axis] = sign;
-
-            Vector3 firstVelocity = first.Body != null ? first.Body.velocity : Vector3.zero;
-            Vector3 secondVelocity = second.Body != null ? second.Body.velocity : Vector3.zero;
 
             float depth = overlap[axis];
             bool pushed = false;
@@ -338,13 +335,7 @@ namespace UnityEngine
 
             if (!current.ContainsKey(key))
             {
-                Vector3 low = Vector3.Max(first.Bounds.min, second.Bounds.min);
-                Vector3 high = Vector3.Min(first.Bounds.max, second.Bounds.max);
-                Vector3 point = (low + high) * 0.5f;
-                current[key] = new Contact(first, second, false, normal, point, firstVelocity - secondVelocity, secondVelocity - firstVelocity)
-                {
-                    Separation = -depth
-                };
+                current[key] = new Contact(first, second, false, normal);
             }
             return pushed;
         }
@@ -474,13 +465,12 @@ namespace UnityEngine
 
         private static Collision MakeCollision(Contact contact, bool forFirst, bool withContacts)
         {
-            Collider self = forFirst ? contact.FirstCollider : contact.SecondCollider;
             Collider other = forFirst ? contact.SecondCollider : contact.FirstCollider;
             Rigidbody otherBody = forFirst ? contact.SecondBody : contact.FirstBody;
             ContactPoint[] points = withContacts
-                ? new[] { new ContactPoint(contact.Point, forFirst ? contact.Normal : Opposite(contact.Normal), self, other, contact.Separation) }
+                ? new[] { new ContactPoint(forFirst ? contact.Normal : Opposite(contact.Normal)) }
                 : Array.Empty<ContactPoint>();
-            return new Collision(other, otherBody, points, forFirst ? contact.FirstRelativeVelocity : contact.SecondRelativeVelocity);
+            return new Collision(other, otherBody, points);
         }
 
         /// <summary>The reversed direction, without negative zeros (0 - 0 is +0).</summary>
@@ -522,13 +512,8 @@ namespace UnityEngine
 
             /// <summary>Points out of the second collider toward the first.</summary>
             internal readonly Vector3 Normal;
-            internal readonly Vector3 Point;
-            internal readonly Vector3 FirstRelativeVelocity;
-            internal readonly Vector3 SecondRelativeVelocity;
-            internal float Separation;
 
-            internal Contact(Entry first, Entry second, bool isTrigger, Vector3 normal, Vector3 point,
-                Vector3 firstRelativeVelocity, Vector3 secondRelativeVelocity)
+            internal Contact(Entry first, Entry second, bool isTrigger, Vector3 normal)
             {
                 FirstCollider = first.Collider;
                 FirstBody = first.Body;
@@ -536,9 +521,6 @@ namespace UnityEngine
                 SecondBody = second.Body;
                 IsTrigger = isTrigger;
                 Normal = normal;
-                Point = point;
-                FirstRelativeVelocity = firstRelativeVelocity;
-                SecondRelativeVelocity = secondRelativeVelocity;
             }
         }
 

@@ -25,8 +25,6 @@ namespace UnityEngine
 
         private static PlayerPrefsStore Current => store ??= Load();
 
-        public static string GetString(string key) => GetString(key, string.Empty);
-
         public static string GetString(string key, string defaultValue)
         {
             return Current.Strings.TryGetValue(key, out string value) ? value : defaultValue;
@@ -49,31 +47,6 @@ namespace UnityEngine
         {
             RemoveKey(key);
             Current.Ints[key] = value;
-        }
-
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return Current.Floats.TryGetValue(key, out float value) ? value : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            RemoveKey(key);
-            Current.Floats[key] = value;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Current.Strings.ContainsKey(key) || Current.Ints.ContainsKey(key) || Current.Floats.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key) => RemoveKey(key);
-
-        public static void DeleteAll()
-        {
-            store = new PlayerPrefsStore();
         }
 
         /// <summary>Writes the keys to the file (nothing to do if they were never read).</summary>

@@ -24,69 +24,12 @@ namespace UnityEngine
 
         public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-        }
-
         /// <summary>Degrees in [0, 360), read back in Unity's order: the rotation is Z, then X, then Y.</summary>
         public Vector3 eulerAngles
         {
             get => ToEuler(this);
             set => this = Euler(value);
         }
-
-        public Quaternion normalized => Normalize(this);
-
-        public void Set(float newX, float newY, float newZ, float newW)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
-            w = newW;
-        }
-
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
-
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion unit = Normalize(this);
-            if (unit.w < 0f)
-            {
-                unit = new Quaternion(-unit.x, -unit.y, -unit.z, -unit.w);
-            }
-            angle = 2f * (float)Math.Acos(Mathf.Clamp(unit.w, -1f, 1f)) * Mathf.Rad2Deg;
-            float sine = (float)Math.Sqrt(Math.Max(0f, 1f - unit.w * unit.w));
-            axis = sine < 0.0001f ? Vector3.right : new Vector3(unit.x / sine, unit.y / sine, unit.z / sine);
-        }
-
-        public void SetLookRotation(Vector3 view) => this = LookRotation(view);
-
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) => this = FromToRotation(fromDirection, toDirection);
 
         public static Quaternion Euler(float x, float y, float z)
         {
@@ -168,8 +111,6 @@ namespace UnityEngine
                 a.w * weightA + b.w * weightB);
         }
 
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-
         public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
         {
             if (Dot(a, b) < 0f)
@@ -181,57 +122,6 @@ namespace UnityEngine
                 a.y + (b.y - a.y) * t,
                 a.z + (b.z - a.z) * t,
                 a.w + (b.w - a.w) * t));
-        }
-
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0f)
-            {
-                return to;
-            }
-            return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
-        }
-
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-        {
-            Vector3 unitForward = forward.normalized;
-            if (unitForward.sqrMagnitude < kEpsilon)
-            {
-                return identity;
-            }
-            Vector3 right = Vector3.Cross(upwards, unitForward);
-            if (right.sqrMagnitude < kEpsilon)
-            {
-                return FromToRotation(Vector3.forward, unitForward);
-            }
-            right = right.normalized;
-            Vector3 up = Vector3.Cross(unitForward, right);
-            return FromMatrixColumns(right, up, unitForward);
-        }
-
-        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            Vector3 from = fromDirection.normalized;
-            Vector3 to = toDirection.normalized;
-            float cosine = Vector3.Dot(from, to);
-            if (cosine > 1f - kEpsilon)
-            {
-                return identity;
-            }
-            if (cosine < -1f + kEpsilon)
-            {
-                Vector3 axis = Vector3.Cross(Vector3.right, from);
-                if (axis.sqrMagnitude < kEpsilon)
-                {
-                    axis = Vector3.Cross(Vector3.up, from);
-                }
-                return AngleAxis(180f, axis);
-            }
-            Vector3 cross = Vector3.Cross(from, to);
-            return Normalize(new Quaternion(cross.x, cross.y, cross.z, 1f + cosine));
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
@@ -260,20 +150,15 @@ namespace UnityEngine
                 (xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
         }
 
-        public static bool operator ==(Quaternion left, Quaternion right) => Dot(left, right) > 1f - kEpsilon;
-        public static bool operator !=(Quaternion left, Quaternion right) => !(left == right);
-
         public bool Equals(Quaternion other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
 
         public override bool Equals(object other) => other is Quaternion rotation && Equals(rotation);
 
         public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
 
-        public override string ToString() => ToString("F5");
-
-        public string ToString(string format) =>
-            "(" + x.ToString(format, CultureInfo.InvariantCulture) + ", " + y.ToString(format, CultureInfo.InvariantCulture) + ", "
-            + z.ToString(format, CultureInfo.InvariantCulture) + ", " + w.ToString(format, CultureInfo.InvariantCulture) + ")";
+        public override string ToString() =>
+            "(" + x.ToString("F5", CultureInfo.InvariantCulture) + ", " + y.ToString("F5", CultureInfo.InvariantCulture) + ", "
+            + z.ToString("F5", CultureInfo.InvariantCulture) + ", " + w.ToString("F5", CultureInfo.InvariantCulture) + ")";
 
         private static Vector3 ToEuler(Quaternion rotation)
         {
@@ -308,36 +193,6 @@ namespace UnityEngine
             }
             float result = (float)degrees;
             return result >= 360f ? 0f : result;
-        }
-
-        private static Quaternion FromMatrixColumns(Vector3 right, Vector3 up, Vector3 forward)
-        {
-            float m00 = right.x, m01 = up.x, m02 = forward.x;
-            float m10 = right.y, m11 = up.y, m12 = forward.y;
-            float m20 = right.z, m21 = up.z, m22 = forward.z;
-            float trace = m00 + m11 + m22;
-            Quaternion result;
-            if (trace > 0f)
-            {
-                float s = (float)Math.Sqrt(trace + 1f) * 2f;
-                result = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
-            }
-            else if (m00 > m11 && m00 > m22)
-            {
-                float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
-                result = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
-            }
-            else if (m11 > m22)
-            {
-                float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
-                result = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
-            }
-            else
-            {
-                float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
-                result = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
-            }
-            return Normalize(result);
         }
     }
 }

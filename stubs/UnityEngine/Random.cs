@@ -49,41 +49,6 @@ namespace UnityEngine
             return (int)(minInclusive - NextUInt() % reverseSpan);
         }
 
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                Vector3 direction = onUnitSphere;
-                float radius = (float)Math.Pow(value, 1.0 / 3.0);
-                return direction * radius;
-            }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                float z = Range(-1f, 1f);
-                float angle = Range(0f, Mathf.PI * 2f);
-                float planar = (float)Math.Sqrt(Math.Max(0f, 1f - z * z));
-                return new Vector3(planar * (float)Math.Cos(angle), planar * (float)Math.Sin(angle), z);
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float angle = Range(0f, Mathf.PI * 2f);
-                float radius = (float)Math.Sqrt(value);
-                return new Vector2(radius * (float)Math.Cos(angle), radius * (float)Math.Sin(angle));
-            }
-        }
-
-        public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
-
-        public static Color ColorHSV() => Color.HSVToRGB(value, value, value);
-
         private static uint NextUInt()
         {
             uint t = state0 ^ (state0 << 11);

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Rect, a 2D rectangle value type.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -19,16 +18,6 @@ namespace UnityEngine
             m_Width = width;
             m_Height = height;
         }
-
-        public Rect(Vector2 position, Vector2 size)
-        {
-            m_XMin = position.x;
-            m_YMin = position.y;
-            m_Width = size.x;
-            m_Height = size.y;
-        }
-
-        public static Rect zero => new Rect(0f, 0f, 0f, 0f);
 
         public float x
         {
@@ -54,106 +43,11 @@ namespace UnityEngine
             set => m_Height = value;
         }
 
-        public Vector2 position
-        {
-            get => new Vector2(m_XMin, m_YMin);
-            set
-            {
-                m_XMin = value.x;
-                m_YMin = value.y;
-            }
-        }
-
-        public Vector2 size
-        {
-            get => new Vector2(m_Width, m_Height);
-            set
-            {
-                m_Width = value.x;
-                m_Height = value.y;
-            }
-        }
-
-        public Vector2 center
-        {
-            get => new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f);
-            set
-            {
-                m_XMin = value.x - m_Width / 2f;
-                m_YMin = value.y - m_Height / 2f;
-            }
-        }
-
-        public Vector2 min
-        {
-            get => new Vector2(xMin, yMin);
-            set
-            {
-                xMin = value.x;
-                yMin = value.y;
-            }
-        }
-
-        public Vector2 max
-        {
-            get => new Vector2(xMax, yMax);
-            set
-            {
-                xMax = value.x;
-                yMax = value.y;
-            }
-        }
-
-        /// <summary>Moving the minimum keeps the maximum where it is.</summary>
-        public float xMin
-        {
-            get => m_XMin;
-            set
-            {
-                float oldMax = xMax;
-                m_XMin = value;
-                m_Width = oldMax - m_XMin;
-            }
-        }
-
-        public float yMin
-        {
-            get => m_YMin;
-            set
-            {
-                float oldMax = yMax;
-                m_YMin = value;
-                m_Height = oldMax - m_YMin;
-            }
-        }
-
-        public float xMax
-        {
-            get => m_XMin + m_Width;
-            set => m_Width = value - m_XMin;
-        }
-
         public float yMax
         {
             get => m_YMin + m_Height;
             set => m_Height = value - m_YMin;
         }
-
-        public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) => new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
-
-        public void Set(float newX, float newY, float newWidth, float newHeight)
-        {
-            m_XMin = newX;
-            m_YMin = newY;
-            m_Width = newWidth;
-            m_Height = newHeight;
-        }
-
-        public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-
-        public bool Contains(Vector3 point) => Contains(new Vector2(point.x, point.y));
-
-        public bool Overlaps(Rect other) => other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
 
         public static bool operator ==(Rect left, Rect right) =>
             left.x == right.x && left.y == right.y && left.width == right.width && left.height == right.height;
@@ -165,9 +59,5 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Rect rect && Equals(rect);
 
         public override int GetHashCode() => x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1);
-
-        public override string ToString() =>
-            "(x:" + x.ToString("F2", CultureInfo.InvariantCulture) + ", y:" + y.ToString("F2", CultureInfo.InvariantCulture)
-            + ", width:" + width.ToString("F2", CultureInfo.InvariantCulture) + ", height:" + height.ToString("F2", CultureInfo.InvariantCulture) + ")";
     }
 }

@@ -41,16 +41,6 @@ namespace UnityEngine
             }
         }
 
-        public Material[] sharedMaterials
-        {
-            get => (Material[])m_Materials.Clone();
-            set
-            {
-                m_Materials = value != null ? (Material[])value.Clone() : new Material[0];
-                ownedCopies = null;
-            }
-        }
-
         /// <summary>This renderer's own copy of its first material, made on the first read.</summary>
         public Material material
         {
@@ -69,22 +59,6 @@ namespace UnityEngine
                 MarkOwned(0, false);
             }
         }
-
-        public Material[] materials
-        {
-            get
-            {
-                Material[] result = new Material[m_Materials.Length];
-                for (int slot = 0; slot < m_Materials.Length; slot++)
-                {
-                    result[slot] = OwnCopy(slot);
-                }
-                return result;
-            }
-            set => sharedMaterials = value;
-        }
-
-        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
         private Material OwnCopy(int slot)
         {
@@ -133,29 +107,8 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        [SerializeField] private float m_Time = 5f;
-        [SerializeField] private bool m_Emitting = true;
-
-        [NonSerialized] private int clearCount;
-
-        public float time
-        {
-            get => m_Time;
-            set => m_Time = value;
-        }
-
-        public bool emitting
-        {
-            get => m_Emitting;
-            set => m_Emitting = value;
-        }
-
-        /// <summary>How many times the trail was cleared (there are no trail points to hold).</summary>
-        internal int ClearCount => clearCount;
-
         public void Clear()
         {
-            clearCount++;
         }
     }
 

@@ -9,8 +9,6 @@ namespace UnityEngine
     {
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
-        public static Object Load(string path) => Load(path, typeof(Object));
-
         /// <summary>The file Resources/&lt;path&gt;.&lt;any extension&gt; as a TextAsset, or null.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -65,9 +63,5 @@ namespace UnityEngine
                 return decoded.Length > 0 && decoded[0] == '\uFEFF' ? decoded.Substring(1) : decoded;
             }
         }
-
-        public byte[] bytes => (byte[])m_Bytes.Clone();
-
-        public override string ToString() => text;
     }
 }

@@ -114,14 +114,6 @@ namespace UnityEngine
             set => m_Constraints = value;
         }
 
-        public bool freezeRotation
-        {
-            get => (m_Constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation;
-            set => m_Constraints = value
-                ? m_Constraints | RigidbodyConstraints.FreezeRotation
-                : m_Constraints & ~RigidbodyConstraints.FreezeRotation;
-        }
-
         /// <summary>Rad/s; as in the physics engine only its size counts (a negative value limits like its absolute value).</summary>
         public float maxAngularVelocity
         {
@@ -135,11 +127,6 @@ namespace UnityEngine
             set => inertiaRotation = value;
         }
 
-        /// <summary>Diagonal inertia of the body's own box collider (a unit cube without one).</summary>
-        public Vector3 inertiaTensor => PhysicsWorld.InertiaOf(this);
-
-        public Vector3 worldCenterOfMass => transform.position;
-
         public Vector3 position
         {
             get => transform.position;
@@ -151,10 +138,6 @@ namespace UnityEngine
             get => transform.rotation;
             set => transform.rotation = value;
         }
-
-        public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
-
-        public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z), ForceMode.Force);
 
         public void AddForce(float x, float y, float z, ForceMode mode) => AddForce(new Vector3(x, y, z), mode);
 
@@ -182,12 +165,6 @@ namespace UnityEngine
             }
             sleeping = false;
         }
-
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.rotation * force, mode);
-
-        public void AddTorque(Vector3 torque) => AddTorque(torque, ForceMode.Force);
-
-        public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddTorque(new Vector3(x, y, z), mode);
 
         public void AddTorque(Vector3 torque, ForceMode mode)
         {
@@ -238,21 +215,10 @@ namespace UnityEngine
             sleeping = true;
         }
 
-        public void WakeUp()
-        {
-            sleeping = false;
-        }
-
-        public bool IsSleeping() => sleeping;
-
         /// <summary>The inertia is always derived from the collider, so this only resets its rotation.</summary>
         public void ResetInertiaTensor()
         {
             inertiaRotation = Quaternion.identity;
-        }
-
-        public void ResetCenterOfMass()
-        {
         }
 
         internal void ClearPendingForces()

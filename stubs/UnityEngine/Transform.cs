@@ -61,19 +61,7 @@ namespace UnityEngine
             set => rotation = Quaternion.Euler(value);
         }
 
-        public Vector3 localEulerAngles
-        {
-            get => m_LocalRotation.eulerAngles;
-            set => m_LocalRotation = Quaternion.Euler(value);
-        }
-
         public Vector3 lossyScale => parentTransform == null ? m_LocalScale : Vector3.Scale(parentTransform.lossyScale, m_LocalScale);
-
-        public Vector3 right => rotation * Vector3.right;
-
-        public Vector3 up => rotation * Vector3.up;
-
-        public Vector3 forward => rotation * Vector3.forward;
 
         /// <summary>Setting the parent keeps the world pose (as SetParent(parent, true)).</summary>
         public Transform parent
@@ -96,15 +84,6 @@ namespace UnityEngine
         }
 
         public int childCount => children.Count;
-
-        public Transform GetChild(int index)
-        {
-            if (index < 0 || index >= children.Count)
-            {
-                throw new UnityException("Transform child out of bounds");
-            }
-            return children[index];
-        }
 
         public void SetParent(Transform parent) => SetParent(parent, true);
 
@@ -195,11 +174,6 @@ namespace UnityEngine
             }
         }
 
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-        }
-
         public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
         {
             Quaternion turn = Quaternion.AngleAxis(angle, axis);
@@ -213,16 +187,6 @@ namespace UnityEngine
             }
         }
 
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-        {
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-        }
-
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self)
-        {
-            Translate(new Vector3(x, y, z), relativeTo);
-        }
-
         public Vector3 TransformPoint(Vector3 point)
         {
             Vector3 inParent = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, point);
@@ -234,51 +198,6 @@ namespace UnityEngine
             Vector3 inParent = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
             return Divide(Quaternion.Inverse(m_LocalRotation) * (inParent - m_LocalPosition), m_LocalScale);
         }
-
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-
-        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
-
-        /// <summary>The direct child of that name, or a path of names separated by '/'.</summary>
-        public Transform Find(string name)
-        {
-            Transform current = this;
-            foreach (string part in name.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in current.children)
-                {
-                    if (child.gameObject.name == part)
-                    {
-                        next = child;
-                        break;
-                    }
-                }
-                if (next == null)
-                {
-                    return null;
-                }
-                current = next;
-            }
-            return current;
-        }
-
-        public int GetSiblingIndex() => parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentTransform == null)
-            {
-                return;
-            }
-            List<Transform> siblings = parentTransform.children;
-            siblings.Remove(this);
-            siblings.Insert(Mathf.Clamp(index, 0, siblings.Count), this);
-        }
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         /// <summary>The children at the time of the call (changes during the loop don't disturb it).</summary>
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
@@ -294,8 +213,6 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        [SerializeField] private Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
-        [SerializeField] private Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
         [SerializeField] private Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
         [SerializeField] private Vector2 m_SizeDelta = new Vector2(100f, 100f);
 
@@ -314,24 +231,6 @@ namespace UnityEngine
         {
             get => m_SizeDelta;
             set => m_SizeDelta = value;
-        }
-
-        public Vector2 anchorMin
-        {
-            get => m_AnchorMin;
-            set => m_AnchorMin = value;
-        }
-
-        public Vector2 anchorMax
-        {
-            get => m_AnchorMax;
-            set => m_AnchorMax = value;
-        }
-
-        public Vector2 pivot
-        {
-            get => m_Pivot;
-            set => m_Pivot = value;
         }
 
         /// <summary>Lower left corner relative to the anchors.</summary>
@@ -360,12 +259,5 @@ namespace UnityEngine
 
         /// <summary>The rectangle in local space; its size is sizeDelta.</summary>
         public Rect rect => new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y);
-    }
-
-    public class UnityException : System.Exception
-    {
-        public UnityException(string message) : base(message)
-        {
-        }
     }
 }
