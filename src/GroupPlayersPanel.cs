@@ -74,8 +74,8 @@ public class GroupPlayersPanel : MonoBehaviour, IEnhancedScrollerDelegate
 
         if (freePlayers.Count == 0)
         {
-            // If the group has no such player, BottleDefault is returned.
-            return EPlayerType.BottleDefault;
+            // If the group has no such player, Default is returned: no candidate.
+            return EPlayerType.Default;
         }
 
         int idx = UnityEngine.Random.Range(0, freePlayers.Count);

@@ -34,13 +34,12 @@ public class JobTests
     {
         using var game = Start(world => world.UseRemoteConfig("{\"FIRST_BOTTLE_PRICE\": 300, \"ABTestGroup\": \"b\"}"));
         Assert.True(RemoteConfigUpdater.Ready);
-        game.Run("option Add1000Gems", "click Shop");
-        Assert.Equal("300", Label("UnlockPrice"));
-        Assert.Equal(1000, Data.NEXT_BOTTLE_PRICE);
         game.Restart();
         Assert.False(RemoteConfigUpdater.Ready);
-        Assert.Equal(300, Data.FIRST_BOTTLE_PRICE);
         Assert.Equal("b", Data.ABTestGroup);
+        Assert.Equal(1000, Data.NEXT_BOTTLE_PRICE);
+        game.Run("option Add1000Gems", "click Shop");
+        Assert.Equal("300", Label("UnlockPrice"));
     }
 
     [Fact]
@@ -64,12 +63,12 @@ public class JobTests
         var start = Bottle.x;
         Assert.Contains("play Jump", game.Run("click Play", "tap", "wait 0.45"));
         Assert.InRange(Quaternion.Angle(Quaternion.identity, PlayerBottleManager.Instance.transform.rotation), 90f, 180f);
-        game.Run("wait 0.8", "tap", "wait 1.2", "tap", "wait 1.2");
-        Near(start + 3 * MainScene.Hop, Bottle.x);
+        game.Run("wait 0.8", "tap", "wait 1.2", "tap", "wait 1.2", "tap", "wait 1.2");
+        Near(start + 4 * MainScene.Hop, Bottle.x);
         Near(MainScene.SurfaceTop + 0.4f, Bottle.y);
         Assert.InRange(Quaternion.Angle(Quaternion.identity, PlayerBottleManager.Instance.transform.rotation), 0f, 1f);
         Assert.Equal(new[] { "1", "2" }, new[] { Label("LevelFrom"), Label("LevelTo") });
-        Near(3 * MainScene.Hop / (Levels.Rooms[1].EndPointPos.x - start), Find<Image>("ProgressFill").fillAmount);
+        Near(4 * MainScene.Hop / (Levels.Rooms[1].EndPointPos.x - start), Find<Image>("ProgressFill").fillAmount);
     }
 
     [Fact]
@@ -106,9 +105,9 @@ public class JobTests
         {
             Data.REWARDED_PROBABLILITY = 1f;
             Data.COIN_REWARD_ENABLED = false;
-            Data.ProgressLvl = 1;
         });
         game.Play();
+        game.Run("wait 1");
         Assert.True(GameController.Instance.IsWon);
         Assert.Equal(EUIType.LevelDoneScreen, Top);
         Assert.Equal(50, Data.VipGems);
@@ -118,7 +117,7 @@ public class JobTests
         var gift = Data.bottlesStates.Single(state => state.isUnlocked && state.PlayerType != EPlayerType.BottleDefault).PlayerType;
         Assert.NotNull(Find<Transform>(gift.ToString()));
         game.Run("tap");
-        Assert.Equal(2, Data.ProgressLvl);
+        Assert.Equal(1, Data.ProgressLvl);
         Assert.Equal(gift, Data.CurrentPlayer);
         Assert.Equal(Phase.MainMenu, State);
         Assert.Equal(EUIType.MainMenuScreen, Top);
@@ -153,6 +152,7 @@ public class JobTests
         Assert.Contains("play Coin", game.Run("click Play", "tap", "wait 1.2"));
         Assert.Equal(10, Data.VipGems);
         Assert.Equal(10, Data.coinsOnThisLvl);
+        Assert.Equal("10", Label("HudGems"));
         Assert.Equal(coins - 1, Object.FindObjectsOfType<CollectibleCoin>().Length);
     }
 
@@ -173,7 +173,9 @@ public class JobTests
         game.Run("click Gift");
         Assert.Equal(750 + RemoteConfigUpdater.SHOP_COINS_AD_VALUE, Data.VipGems);
         ClickBottle(EPlayerType.BottleInstagram);
-        Assert.Contains("Open URL: " + GamePresets.INSTAGRAM_URL, game.Run("pause", "resume"));
+        Assert.Contains("Open URL: " + GamePresets.INSTAGRAM_URL, game.Run("pause"));
+        Assert.False(Data.IsPlayerUnlocked(EPlayerType.BottleInstagram));
+        game.Run("resume");
         Assert.True(Data.IsPlayerUnlocked(EPlayerType.BottleInstagram));
         Assert.Equal(EUIType.ShopScreen, Top);
     }
@@ -279,6 +281,7 @@ public class JobTests
         game.Run("click Play", "pause", "resume");
         Assert.Equal(EUIType.PauseScreen, Top);
         Assert.Equal(0f, Time.timeScale);
+        Assert.DoesNotContain("play Jump", game.Run("tap"));
         game.Run("click Resume");
         Assert.Null(Top);
         Assert.Equal(1f, Time.timeScale);

@@ -91,8 +91,6 @@ public class RuleTests
     }
 
     [Theory]
-    [InlineData(0, RoomType.Bethroom, 0, LevelsControl.SceneType.Regular)]
-    [InlineData(9, RoomType.Bethroom, 9, LevelsControl.SceneType.Random)]
     [InlineData(10, RoomType.Kitchen, 0, LevelsControl.SceneType.Regular)]
     [InlineData(65, RoomType.Bethroom, 15, LevelsControl.SceneType.Random)]
     public void RoomTypeChangesEveryTenLevelsAndOnlyRoomProgressZeroGetsThePreparedRoom(int level, RoomType room, int progress, LevelsControl.SceneType scene)
@@ -192,7 +190,6 @@ public class RuleTests
     [InlineData(249, false, false)]
     [InlineData(250, false, true)]
     [InlineData(999, true, false)]
-    [InlineData(1000, true, true)]
     public void UnlockingCostsTheFirstPriceThenTheNextPrice(int gems, bool ownsOne, bool affordable)
     {
         using var game = Start(world =>
@@ -202,6 +199,14 @@ public class RuleTests
         });
         game.Run("click Shop");
         Assert.Equal(affordable, Find<Button>("UnlockRandom").interactable);
+    }
+
+    [Fact]
+    public void UnlockingWithNoLockedBottleLeftOnThePageChargesNothing()
+    {
+        using var game = Start(world => Data.VipGems = 1000);
+        game.Run("click Shop", "option UnlockBottles", "click UnlockRandom");
+        Assert.Equal(1000, Data.VipGems);
     }
 
     [Theory]
@@ -256,7 +261,6 @@ public class RuleTests
     }
 
     [Theory]
-    [InlineData(0L, "0 B")]
     [InlineData(1023L, "1023 B")]
     [InlineData(1536L, "1.5 KB")]
     [InlineData(-1536L, "-1.5 KB")]

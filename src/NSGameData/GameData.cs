@@ -203,6 +203,7 @@ namespace NSGameData
             LastActivity = DateTime.Now;
             IsUpdateNeeded = true;
             OfflineLVL = 1;
+            calculatedOnLevelInt = -1;
             this.ABTestName = "unity";
             this.ABTestGroup = "unity";
             RATEUS_INTERVAL = 30;
