@@ -391,12 +391,23 @@ public class JobTests
     }
 
     [Fact]
-    public void Job25FileUtilityDeletesAFolderWithItsContents()
+    public void Job25UtilitiesDeleteFoldersFindStoreItemsAndCopyPrefabs()
     {
         var folder = System.IO.Directory.CreateTempSubdirectory("game-tests").FullName;
         System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, "inner"));
         System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "inner", "file.txt"), "x");
         SRFileUtil.DeleteDirectory(folder);
         Assert.False(System.IO.Directory.Exists(folder));
+        using var game = Start();
+        game.Run("click Vip");
+        var store = (IAPSettings)MainScene.Get(UIController.Instance.TopScreen, "iapSettings");
+        Assert.Equal(EBuyItemType.VipSubscription, store.GetBuyItemData(store.buyItems[1].androidId).buyItemType);
+        Assert.Equal(store.buyItems[0], store.GetBuyItemData(EBuyItemType.NoAds));
+        Assert.True(store.IsSubscriptionBuyItem("vip"));
+        Assert.False(store.IsSubscriptionBuyItem("no_ads"));
+        Assert.Null(store.GetBuyItemData("missing"));
+        var copy = SRInstantiate.Instantiate(Find<Text>("VipSubText"), new Vector3(1f, 2f, 3f), Quaternion.identity);
+        Assert.Equal(new Vector3(1f, 2f, 3f), copy.transform.position);
+        Assert.Equal(Label("VipSubText"), copy.text);
     }
 }
