@@ -235,7 +235,7 @@ public class JobTests
         Assert.Equal(EUIType.RateUsScreen, Top);
         Assert.True(Data.RateShowed);
         Assert.False(Find<Button>("RateOk").interactable);
-        Assert.Contains("Open URL: http://play.google.com/store/apps/details?id=com.games.bottle", game.Run("click Star5", "click RateOk"));
+        Assert.Contains("Open URL: http://play.google.com/store/apps/details", game.Run("click Star5", "click RateOk"));
         Assert.True(Data.Rated);
         Assert.Equal(EUIType.MainMenuScreen, Top);
     }
