@@ -150,6 +150,11 @@ public class GroupPlayersPanel : MonoBehaviour, IEnhancedScrollerDelegate
         groupPlayersData.BottleDataList = forCurrencyBottleDataList.GetRange(18, 9);
         curItemsData.Add(groupPlayersData);
 
+        groupPlayersData = new GroupPlayersData();
+        groupPlayersData.PlayerGroupType = EPlayerGroupType.Premium;
+        groupPlayersData.BottleDataList = premiumBottleDataList;
+        curItemsData.Add(groupPlayersData);
+
         // The scroller reloads before the index resets so the cells match the new data.
         scroller.ReloadData();
 

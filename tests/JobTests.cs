@@ -178,6 +178,11 @@ public class JobTests
         game.Run("resume");
         Assert.True(Data.IsPlayerUnlocked(EPlayerType.BottleInstagram));
         Assert.Equal(EUIType.ShopScreen, Top);
+        game.Run("swipe 3");
+        Assert.Equal(new[] { EPlayerType.BottlePremium1, EPlayerType.BottlePremium2, EPlayerType.BottlePremium3 }, Object.FindObjectsOfType<VitrinePlayerItemView>().Select(item => item.PlayerData.PlayerType));
+        Assert.Null(Find<Button>("UnlockRandom"));
+        ClickBottle(EPlayerType.BottlePremium1);
+        Assert.Equal(EUIType.VipReminderScreen, Top);
     }
 
     private static void ClickBottle(EPlayerType type)
