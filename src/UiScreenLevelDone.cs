@@ -334,6 +334,10 @@ public class UiScreenLevelDone : UIScreen, IPointerClickHandler
         {
             ShowInterstitial("interstitial_on_win");
             StateGameManager.Instance.NextRoom();
+            if (!GameData.Instance.Rated && ShowRateUs())
+            {
+                UIController.ShowWindow(EUIType.RateUsScreen);
+            }
             // The bottle won on this screen becomes the current player only after a win.
             if (playerData != null)
             {

@@ -233,16 +233,24 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14RateUsNeedsAStarAndFiveStarsOpenTheStore()
+    public void Job14RateUsComesAfterItsLevelsNeedsAStarAndFiveStarsOpenTheStore()
     {
         using var game = Start();
-        game.Run("click Settings", "wait 0.5", "click RateUs");
+        game.Run("option CurrentLevel " + (RemoteConfigUpdater.RATEUS_FIRSTOCCURRENCE - 1));
+        game.Play();
+        game.Run("tap");
         Assert.Equal(EUIType.RateUsScreen, Top);
         Assert.True(Data.RateShowed);
         Assert.False(Find<Button>("RateOk").interactable);
         Assert.Contains("Open URL: http://play.google.com/store/apps/details", game.Run("click Star5", "click RateOk"));
         Assert.True(Data.Rated);
         Assert.Equal(EUIType.MainMenuScreen, Top);
+        game.Run("option CurrentLevel " + (RemoteConfigUpdater.RATEUS_FIRSTOCCURRENCE + RemoteConfigUpdater.RATEUS_INTERVAL - 1));
+        game.Play();
+        game.Run("tap");
+        Assert.Equal(EUIType.MainMenuScreen, Top);
+        game.Run("click Settings", "wait 0.5", "click RateUs");
+        Assert.Equal(EUIType.RateUsScreen, Top);
     }
 
     [Fact]
