@@ -135,9 +135,15 @@ public static class Program
             if (chosen != null && value != null && chosen.CanWrite)
             {
                 var type = chosen.PropertyType;
-                chosen.SetValue(SROptions.Current, type.IsEnum ? Enum.Parse(type, value, true)
+                var parsed = type.IsEnum ? Enum.Parse(type, value, true)
                     : type == typeof(bool) ? new[] { "true", "on", "1" }.Contains(value.ToLowerInvariant())
-                    : Convert.ChangeType(value, type, CultureInfo.InvariantCulture));
+                    : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+                var range = chosen.GetCustomAttribute<SROptions.NumberRangeAttribute>();
+                if (range != null && (Convert.ToDouble(parsed) < range.Min || Convert.ToDouble(parsed) > range.Max))
+                {
+                    return string.Format(CultureInfo.InvariantCulture, "option {0} refused: {1} is outside {2} to {3}", chosen.Name, value, range.Min, range.Max);
+                }
+                chosen.SetValue(SROptions.Current, parsed);
                 EngineHost.Frame();
             }
             call?.Invoke(SROptions.Current, null);
@@ -186,10 +192,32 @@ public static class Program
         {
             output.AppendLine("tutorial: Tap to flip the bottle! (the game waits for a tap)");
         }
+        foreach (var colorizer in UnityEngine.Object.FindObjectsOfType<RoomColorizer>())
+        {
+            output.AppendLine(Room(colorizer));
+        }
         var bottle = PlayerBottleManager.Instance != null ? PlayerBottleManager.Instance.transform.position : Vector3.zero;
         return output.AppendFormat(CultureInfo.InvariantCulture, "state {0}, level {1}, gems {2}, bottle at ({3:0.00}, {4:0.00})\n",
             StateGameManager.Instance != null ? StateGameManager.Instance.CurrentState.ToString() : "none",
             GameData.Instance.ProgressLvl + 1, GameData.Instance.VipGems, bottle.x, bottle.y).ToString();
+    }
+
+    /// <summary>
+    /// A room of the level now built as its RoomColorizer left it: the wall's and the floor's colours (hidden where the
+    /// renderer is off), and its lava floor when one was placed.
+    /// </summary>
+    private static string Room(RoomColorizer colorizer)
+    {
+        var lava = (GameObject)MainScene.Get(colorizer, "lavaFloorGameObject");
+        return "room " + colorizer.transform.parent.name.Replace("(Clone)", "")
+            + ": wall " + Paint((Renderer)MainScene.Get(colorizer, "wallRender"), material => material.GetColor("_MainColor"))
+            + ", floor " + Paint((Renderer)MainScene.Get(colorizer, "floorRender"), material => material.color)
+            + (lava != null && colorizer.transform.Cast<Transform>().Any(child => child.name == lava.name + "(Clone)") ? ", lava floor" : "");
+    }
+
+    private static string Paint(Renderer renderer, Func<Material, Color> color)
+    {
+        return renderer.enabled ? color(renderer.sharedMaterial).ToString() : "hidden";
     }
 
     private static void Describe(Transform node, StringBuilder output)

@@ -372,8 +372,11 @@ public class JobTests
         using var game = Start();
         game.Run("option Add1000Gems", "option CurrentLevel 7", "option GoToPrevLevel", "option Flips 3", "option UnlockBottles");
         Assert.Equal(1000, Data.VipGems);
+        Assert.Contains("option CurrentLevel refused: -15 is outside 0 to 500", game.Run("option CurrentLevel -15"));
         Assert.Equal(6, Data.ProgressLvl);
         Assert.Equal(3, PlayerBottleManager.Instance.flips);
+        game.Run("click Play", "tap", "wait 1.2");
+        Assert.Equal(Phase.GamePlay, State);
         Assert.All(Data.bottlesStates, state => Assert.True(state.isUnlocked));
         Assert.Contains("ABTestName unity", game.Run("option ShowABGroup"));
         Assert.DoesNotContain("ABTestName", game.Run("option LogEnabled off", "option ShowABGroup"));

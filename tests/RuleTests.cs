@@ -135,7 +135,9 @@ public class RuleTests
     public void BottleFallingOffTheEndOfTheLevelDies()
     {
         using var game = Start();
-        var log = game.Run("click Play", "option FirstKickX 25", "tap", "wait 3");
+        game.Run("click Play");
+        PlayerBottleManager.Instance.firstKickVector.x = 25;
+        var log = game.Run("tap", "wait 3");
         Assert.Contains("Bottle died", log);
         Assert.DoesNotContain("Heavy", log);
         Assert.True(Bottle.y < -1f);
