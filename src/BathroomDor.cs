@@ -45,6 +45,7 @@ public class BathroomDor : MonoBehaviour
             dor.rotation = Quaternion.Slerp(fromAngle, toAngle, t);
             yield return new WaitForEndOfFrame();
         }
+        dor.rotation = toAngle;
 
         yield return new WaitForSeconds(1.5f);
 
@@ -63,6 +64,7 @@ public class BathroomDor : MonoBehaviour
             dor.rotation = Quaternion.Slerp(fromAngle, toAngle, t);
             yield return new WaitForEndOfFrame();
         }
+        dor.rotation = toAngle;
 
         if (water.activeSelf)
             water.SetActive(false);

@@ -26,6 +26,8 @@ public class BathroomWater : MonoBehaviour
 
     void OnEnable()
     {
+        // A disable ended the running cycle, so a new one may start.
+        coroutine = null;
         WaterObject.SetActive(false);
         WaterSprite_1.SetActive(false);
         WaterSprite_2.SetActive(false);

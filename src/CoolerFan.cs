@@ -22,15 +22,22 @@ public class CoolerFan : MonoBehaviour
     [SerializeField]
     bool fanSoundEnabled = true;
 
+    private bool started;
+
     void Start()
     {
-        // Start runs once per lifetime. OnDisable stops every sound on this transform.
+        // Start runs once per lifetime. OnDisable stops every sound on this transform, so a
+        // re-enabled fan plays it again in OnEnable.
+        started = true;
         if (fanSoundEnabled)
             MasterAudio.PlaySound3DAtTransformAndForget("ventilator", this.transform);
     }
 
     void OnEnable()
     {
+        if (started && fanSoundEnabled)
+            MasterAudio.PlaySound3DAtTransformAndForget("ventilator", this.transform);
+
         if (windBlowParticles != null)
         {
             windBlowParticles.Play();

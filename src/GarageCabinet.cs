@@ -41,6 +41,7 @@ public class GarageCabinet : MonoBehaviour
             dorRight.rotation = Quaternion.Slerp(fromAngle, toAngle, t);
             yield return new WaitForEndOfFrame();
         }
+        dorRight.rotation = toAngle;
 
         yield return new WaitForSeconds(1.5f);
 
@@ -59,6 +60,7 @@ public class GarageCabinet : MonoBehaviour
             dorRight.rotation = Quaternion.Slerp(fromAngle, toAngle, t);
             yield return new WaitForEndOfFrame();
         }
+        dorRight.rotation = toAngle;
 
         coroutineRight = null;
     }
@@ -72,6 +74,7 @@ public class GarageCabinet : MonoBehaviour
             dorLeft.rotation = Quaternion.Slerp(fromAngle, toAngle, t);
             yield return new WaitForEndOfFrame();
         }
+        dorLeft.rotation = toAngle;
 
         yield return new WaitForSeconds(1.5f);
 
@@ -88,6 +91,7 @@ public class GarageCabinet : MonoBehaviour
             dorLeft.rotation = Quaternion.Slerp(fromAngle, toAngle, t);
             yield return new WaitForEndOfFrame();
         }
+        dorLeft.rotation = toAngle;
 
         coroutineLeft = null;
     }

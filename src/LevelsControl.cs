@@ -364,6 +364,10 @@ public class LevelsControl : MonoBehaviour
                 break;
         }
 
+        // No spawn room behind the bottle: RefreshLevel's checkpoint at the level's start stays.
+        if (i < 0)
+            return;
+
         if (Rooms[i].savePoints == null || Rooms[i].savePoints.Length == 0)
             LastCheckpoint = Rooms[i].SpawnPointPos;
         else
@@ -377,7 +381,8 @@ public class LevelsControl : MonoBehaviour
                     break;
             }
 
-            LastCheckpoint = Rooms[i].savePoints[j].position;
+            // No save point behind the bottle yet: the room's spawn point, which it has passed.
+            LastCheckpoint = j < 0 ? Rooms[i].SpawnPointPos : Rooms[i].savePoints[j].position;
         }
     }
     

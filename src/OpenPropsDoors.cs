@@ -65,6 +65,8 @@ public class OpenPropsDoors : MonoBehaviour
 
             yield return new WaitForEndOfFrame();
         }
+        // The last step passes the start, so the shelf is put back on it.
+        _transform.localPosition = new Vector3(_transform.localPosition.x, _transform.localPosition.y, startPosZ);
 
         yield return new WaitForSeconds(1.5f);
 

@@ -443,9 +443,7 @@ public class PlayerBottleManager : MonoBehaviour
 
     private void OnCollisionEnter(Collision c)
     {
-        // This is a bitwise test of the layer index against the Ground index, not a layer-mask
-        // comparison.
-        if ((c.gameObject.layer & LayerMask.NameToLayer("Ground")) > 0)
+        if (c.gameObject.layer == LayerMask.NameToLayer("Ground"))
         {
             HapticFeedback.DoHaptic(HapticFeedback.HapticForce.Heavy);
             fsm.ChangeState(State.Died);
@@ -531,6 +529,8 @@ public class PlayerBottleManager : MonoBehaviour
         modelRoot.gameObject.SetActive(true);
         collider.enabled = true;
         jumped = true;
+        // An auto-bounce loop from before the reset would kick alongside a new one.
+        StopAllCoroutines();
         // Auto-bouncing at spawn starts only past level 4.
         if (GameData.Instance.ProgressLvl > 4)
             StartCoroutine(JumpUntilTap());

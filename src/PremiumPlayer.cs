@@ -22,6 +22,11 @@ public class PremiumPlayer : MonoBehaviour
         GameData.Instance.OnCurrentPlayerChanged += this.GetLockedBottles;
     }
 
+    void OnDisable()
+    {
+        GameData.Instance.OnCurrentPlayerChanged -= this.GetLockedBottles;
+    }
+
     void GetLockedBottles()
     {
         if (GameData.Instance.CurrentPlayer == this.ePlayerType)

@@ -59,7 +59,7 @@ public class SettingsBack : MonoBehaviour
     }
 
     /// <summary>
-    /// Collapses the panel instantly with no tweens, stopping any running button coroutine.
+    /// Collapses the panel instantly with no tweens, stopping any running tween and button coroutine.
     /// </summary>
     public void ToLeftFast()
     {
@@ -74,6 +74,9 @@ public class SettingsBack : MonoBehaviour
         }
 
         StopAllCoroutines();
+        settingsBg.DOKill();
+        soundButtonTransform.DOKill();
+        exitButtonTransform.DOKill();
 
         isTweening = false;
         isShow = false;

@@ -28,7 +28,7 @@ public class ShatteredBottleController : MonoBehaviour
     private void OnValidate()
     {
         shards.Clear();
-        shards.AddRange(GetComponentsInChildren<MeshRenderer>());
+        shards.AddRange(GetComponentsInChildren<MeshRenderer>(true));
         shardsStartPositions.Clear();
         foreach (var mr in shards)
         {

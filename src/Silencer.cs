@@ -6,10 +6,14 @@ public class Silencer : MonoBehaviour
 {
     void Awake()
     {
-        // Subscribes in Awake and never unsubscribes, so a destroyed Silencer stays in the event
-        // list.
+        // Subscribes in Awake and unsubscribes in OnDestroy, since GameData outlives the scene.
         GameData.Instance.OnSoundStateChanged += UpdateSound;
         Debug.Log("[Silencer::GameData.Instance.OnSoundStateChanged]");
+    }
+
+    void OnDestroy()
+    {
+        GameData.Instance.OnSoundStateChanged -= UpdateSound;
     }
 
     void Start()

@@ -70,6 +70,7 @@ public class StopRightMover : InteractPrimitive
     {
         Init();
         body.rotation = Quaternion.identity;
+        tweenRot.Kill();
         tweenRot = null;
     }
 
@@ -79,6 +80,7 @@ public class StopRightMover : InteractPrimitive
 
         this.triggered = false;
         body.rotation = Quaternion.identity;
+        tweenRot.Kill();
         tweenRot = null;
     }
 }

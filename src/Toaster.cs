@@ -33,7 +33,7 @@ public class Toaster : MonoBehaviour
         firstToast.AddTorque(new Vector3(-0.01f, 0f, 0f), ForceMode.Impulse);
         secondToast.AddTorque(new Vector3(-0.01f, 0f, 0f), ForceMode.Impulse);
         
-        yield return firstToast.velocity.y < 0 && secondToast.velocity.y < 0;
+        yield return new WaitUntil(() => firstToast.velocity.y < 0 && secondToast.velocity.y < 0);
 
         firstToast.gameObject.layer = LayerMask.NameToLayer("Default");
         secondToast.gameObject.layer = LayerMask.NameToLayer("Default");

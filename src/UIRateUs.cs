@@ -42,7 +42,7 @@ public class UIRateUs : UIScreen {
 
     protected override void OnUpdateStart()
     {
-        base.OnAwake();
+        base.OnUpdateStart();
 
         currentVote = 0;
         UpdateStars();

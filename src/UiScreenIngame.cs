@@ -28,6 +28,12 @@ public class UiScreenIngame : UIScreen {
         }
     }
 
+    private void OnDestroy()
+    {
+        NSGameData.GameData.Instance.OnAddGems -= OnCurrencyAdd;
+        NSGameData.GameData.Instance.OnDeductGems -= OnCurrencyDeduct;
+    }
+
     void OnCurrencyAdd(int amountToAdd)
     {
         UpdateCurrency();

@@ -55,6 +55,11 @@ public class UiScreenLevelDone : UIScreen, IPointerClickHandler
         GameData.Instance.OnChangeGems += OnCurrencyChange;
     }
 
+    private void OnDestroy()
+    {
+        GameData.Instance.OnChangeGems -= OnCurrencyChange;
+    }
+
     protected override void OnUpdateStart()
     {
         if (bottleRoot != null)

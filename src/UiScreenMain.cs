@@ -35,10 +35,16 @@ public class UiScreenMain : UIScreen
 
     protected override void OnStart()
     {
-        // Ads and VIP callbacks are subscribed in OnStart. Neither subscription is removed in this
-        // class.
+        // Ads and VIP callbacks are subscribed in OnStart; OnDestroy removes them with the gem one.
         GameData.Instance.OnDisableAds += OnAdsDisable;
         GameData.Instance.OnChangeVip += OnVipUpdate;
+    }
+
+    private void OnDestroy()
+    {
+        GameData.Instance.OnChangeGems -= OnChangeCurrency;
+        GameData.Instance.OnDisableAds -= OnAdsDisable;
+        GameData.Instance.OnChangeVip -= OnVipUpdate;
     }
 
     public void OnStartClick()

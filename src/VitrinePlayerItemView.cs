@@ -61,10 +61,14 @@ public class VitrinePlayerItemView : MonoBehaviour, IPointerClickHandler
             PlayerPreviewCreate(_playerData.PlayerType);
         }
 
-        // The premium icon is only ever switched on here, never off.
+        // The premium icon shows only for a premium character, as a reused view may have shown one.
         if (_playerData.groupType == EPlayerGroupType.Premium)
         {
             vipIconImage.gameObject.SetActive(true);
+        }
+        else
+        {
+            vipIconImage.gameObject.SetActive(false);
         }
 
         var isUnlocked = GameData.Instance.IsPlayerUnlocked(_playerData.PlayerType);

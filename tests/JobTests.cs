@@ -75,7 +75,11 @@ public class JobTests
     public void Job05BottleHittingTheGroundShattersAndLosesTheLevel()
     {
         using var game = Start();
-        var log = game.Run("click Play", "option FirstKickX 1", "tap", "wait 1.5");
+        // Layer 9 shares a bit with Ground's 8 and is not Ground.
+        Find<Transform>("Sink").gameObject.layer = Find<Transform>("Toilet").gameObject.layer = 9;
+        Assert.DoesNotContain("Bottle died", game.Run("click Play", "tap", "wait 1.2", "tap", "wait 1.2"));
+        Near(Levels.Rooms[1].SpawnPointPos.x + 2 * MainScene.Hop, Bottle.x);
+        var log = game.Run("option FirstKickX 1", "tap", "wait 1.5");
         Assert.Equal(Phase.GameFinish, State);
         Assert.False(GameController.Instance.IsWon);
         Assert.NotNull(Find<ShatteredBottleController>("ShatteredBottle"));
@@ -347,6 +351,34 @@ public class JobTests
         Assert.True(GameController.Instance.IsWon);
         Assert.Contains(first, log);
         Assert.Contains(second, log);
+    }
+
+    [Fact]
+    public void Job20ToastsCollideOnceFallingAndBathWaterRisesAgainAfterASwitchOff()
+    {
+        using var game = Start(world => Data.ProgressLvl = 10);
+        var toast = Find<Rigidbody>("Toast1");
+        PlayerBottleManager.Instance.transform.position = Find<Toaster>("Toaster").transform.position;
+        Assert.Contains("play Toaster", game.Run("wait 0.1"));
+        Assert.True(toast.velocity.y > 0f);
+        Assert.Equal(MainScene.IgnoreCollisionLayer, toast.gameObject.layer);
+        game.Run("wait 1");
+        Assert.Equal(LayerMask.NameToLayer("Default"), toast.gameObject.layer);
+
+        game.Run("option CurrentLevel 0");
+        var bathtub = Find<BathroomWater>("Bathtub");
+        var water = bathtub.GetComponentsInChildren<Transform>(true).First(child => child.name == "BathWater").gameObject;
+        PlayerBottleManager.Instance.transform.position = bathtub.transform.position + Vector3.up * 2f;
+        for (var frame = 0; frame < 120 && !water.activeSelf; frame++)
+        {
+            game.Run("wait 0.016");
+        }
+        Assert.True(water.activeSelf);
+        bathtub.gameObject.SetActive(false);
+        bathtub.gameObject.SetActive(true);
+        Assert.False(water.activeSelf);
+        PlayerBottleManager.Instance.transform.position = bathtub.transform.position + Vector3.up * 2f;
+        Assert.Contains("play water", game.Run("wait 1"));
     }
 
     [Fact]

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using RemoteConfig;
 using UnityEngine;
 using UnityEngine.UI;
@@ -103,18 +105,26 @@ public class RuleTests
     }
 
     [Theory]
-    [InlineData(11f, 1)]
-    [InlineData(20f, 2)]
-    public void ReviveRebuildsTheLevelWithTheBottleOnTheLastSavePointBehindIt(float x, int savePoint)
+    [InlineData(11f, 1, false)]
+    [InlineData(20f, 2, false)]
+    [InlineData(1f, -1, false)]
+    [InlineData(5f, -1, true)]
+    public void ReviveRebuildsTheLevelWithTheBottleOnTheLastSavePointBehindIt(float x, int savePoint, bool firstSavePointPastTheSpawn)
     {
         using var game = Start();
         var spawn = Bottle.x;
+        if (firstSavePointPastTheSpawn)
+        {
+            var prefab = ((List<LevelDef>)typeof(LevelsControl).GetField("roomsPrefabs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LevelsControl.Instance))[0];
+            prefab.savePoints = prefab.savePoints.Skip(1).ToArray();
+        }
         game.Run("click Play");
         PlayerBottleManager.Instance.transform.position = new Vector3(x, 3f, 0f);
         StateGameManager.Instance.RoomReset();
         game.Run("wait 0.1");
         var rooms = LevelsControl.Instance.Rooms;
-        var expected = rooms[1].savePoints[savePoint].position.x;
+        // -1: no save point behind the bottle, so the room's spawn point.
+        var expected = savePoint < 0 ? rooms[1].SpawnPointPos.x : rooms[1].savePoints[savePoint].position.x;
         Near(expected, LevelsControl.Instance.LastCheckpoint.x);
         Near(expected, Bottle.x);
         Near((expected - spawn) / (rooms[^2].EndPointPos.x - spawn), GameController.Instance.ProgressChecker.CurrentProgressNormalized);

@@ -123,6 +123,14 @@ namespace DG.Tweening
     public static class ShortcutExtensions
     {
         /// <summary>
+        /// Kills every live tween that animates target, with no callbacks.
+        /// </summary>
+        public static void DOKill(this Component target)
+        {
+            TweenManager.KillTweensOf(target);
+        }
+
+        /// <summary>
         /// Tweens the local scale to endValue.
         /// </summary>
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -166,6 +174,17 @@ namespace DG.Tweening
         {
             Hook();
             tweens.Add(tween);
+        }
+
+        internal static void KillTweensOf(UnityEngine.Object target)
+        {
+            foreach (Tween tween in tweens)
+            {
+                if (ReferenceEquals(tween.target, target))
+                {
+                    tween.Kill();
+                }
+            }
         }
 
         private static void Hook()
