@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using RemoteConfig;
 using UnityEngine;
 using UnityEngine.UI;
@@ -115,7 +114,7 @@ public class RuleTests
         var spawn = Bottle.x;
         if (firstSavePointPastTheSpawn)
         {
-            var prefab = ((List<LevelDef>)typeof(LevelsControl).GetField("roomsPrefabs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LevelsControl.Instance))[0];
+            var prefab = ((List<LevelDef>)MainScene.Get(LevelsControl.Instance, "roomsPrefabs"))[0];
             prefab.savePoints = prefab.savePoints.Skip(1).ToArray();
         }
         game.Run("click Play");
