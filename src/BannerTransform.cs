@@ -36,7 +36,7 @@ public class BannerTransform : MonoBehaviour
             size = GetUsualSize();
         }
 
-        Vector2 bannerSize = new Vector2(TranformDotsInInchToPixels(size.x), TranformDotsInInchToPixels(size.y));
+        Vector2 bannerSize = new Vector2(TransformDotsInInchToPixels(size.x), TransformDotsInInchToPixels(size.y));
 
         return bannerSize;
     }
@@ -54,7 +54,7 @@ public class BannerTransform : MonoBehaviour
     /// <summary>
     /// Google recomendation formula for banner size adaptation by dots in inches
     /// </summary>
-    private int TranformDotsInInchToPixels(float dp)
+    private int TransformDotsInInchToPixels(float dp)
     {
         // The dp value is truncated to an int before scaling. Example: 50 dp at 320 dpi gives 50 *
         // 2 = 100 pixels.

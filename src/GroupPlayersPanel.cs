@@ -35,7 +35,7 @@ public class GroupPlayersPanel : MonoBehaviour, IEnhancedScrollerDelegate
     public Action<EPlayerGroupType> onScrolled;
 
     private float cellSize = 500;
-    private int currentCellIndsex;
+    private int currentCellIndex;
 
     private void Awake()
     {
@@ -48,7 +48,7 @@ public class GroupPlayersPanel : MonoBehaviour, IEnhancedScrollerDelegate
         scroller.Delegate = this;
         // Page dots, title and current index follow the snapped cell.
         scroller.scrollerSnapped += ScrollerSnappedDelegate;
-        GropsListUpdate();
+        PageDotsUpdate();
     }
 
     void Update()
@@ -58,9 +58,9 @@ public class GroupPlayersPanel : MonoBehaviour, IEnhancedScrollerDelegate
 
     public EPlayerType GetRandomPlayerToShow()
     {
-        // Relies on currentCellIndsex being a valid index into curItemsData, which GroupUpdate
+        // Relies on currentCellIndex being a valid index into curItemsData, which GroupUpdate
         // fills.
-        var grp = curItemsData[currentCellIndsex];
+        var grp = curItemsData[currentCellIndex];
         List<PlayerData> freePlayers = new List<PlayerData>();
 
         foreach (var bd in grp.BottleDataList)
@@ -84,7 +84,7 @@ public class GroupPlayersPanel : MonoBehaviour, IEnhancedScrollerDelegate
 
     public bool ArePlayersCurrentGroupAvailable()
     {
-        var grp = curItemsData[currentCellIndsex];
+        var grp = curItemsData[currentCellIndex];
         // Only ForCurrency groups can report available players.
         if (grp.PlayerGroupType != EPlayerGroupType.ForCurrency)
         {
@@ -117,8 +117,8 @@ public class GroupPlayersPanel : MonoBehaviour, IEnhancedScrollerDelegate
 
         CurrentPlayerGroupType = view.BuyGroupPlayersData.PlayerGroupType;
         // The index comes from cellView.cellIndex, not from the dataIndex parameter.
-        currentCellIndsex = cellView.cellIndex;
-        GropsListUpdate();
+        currentCellIndex = cellView.cellIndex;
+        PageDotsUpdate();
         MenuNameUpdate(view.BuyGroupPlayersData.PlayerGroupType);
 
         if (onScrolled != null)
@@ -158,8 +158,8 @@ public class GroupPlayersPanel : MonoBehaviour, IEnhancedScrollerDelegate
         // The scroller reloads before the index resets so the cells match the new data.
         scroller.ReloadData();
 
-        currentCellIndsex = 0;
-        GropsListUpdate();
+        currentCellIndex = 0;
+        PageDotsUpdate();
         MenuNameUpdate(EPlayerGroupType.ForCurrency);
         CurrentPlayerGroupType = EPlayerGroupType.ForCurrency;
 
@@ -177,8 +177,8 @@ public class GroupPlayersPanel : MonoBehaviour, IEnhancedScrollerDelegate
         // Waits two frames first so the layout is built before jumping to data index 3.
         scroller.JumpToDataIndex(3, 0.5f, 0.5f, false, EnhancedScroller.TweenType.easeOutSine, 0.5f, null);
 
-        currentCellIndsex = 3;
-        GropsListUpdate();
+        currentCellIndex = 3;
+        PageDotsUpdate();
         MenuNameUpdate(EPlayerGroupType.Premium);
 
         if (onScrolled != null)
@@ -187,14 +187,14 @@ public class GroupPlayersPanel : MonoBehaviour, IEnhancedScrollerDelegate
         }
     }
 
-    private void GropsListUpdate()
+    private void PageDotsUpdate()
     {
         for (int i = 0; i < scrollPageDots.Count; i++)
         {
             var pageDotColor = scrollPageDots[i].color;
 
             // The current page dot is fully opaque; the others are shown at 35% alpha.
-            if (currentCellIndsex == i)
+            if (currentCellIndex == i)
             {
                 pageDotColor.a = 1f;
                 scrollPageDots[i].color = pageDotColor;

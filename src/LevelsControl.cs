@@ -104,14 +104,14 @@ public class LevelsControl : MonoBehaviour
     private void CreateEndLevel()
     {
         var currentLvl = Instantiate(_finishLevelPrefab).gameObject;
-        CeateEnd(currentLvl.GetComponent<LevelDef>());
+        CreateEnd(currentLvl.GetComponent<LevelDef>());
         CreatePoolessLevel(currentLvl.transform);
     }
 
     private void CreateEndLevelVariative(LevelDef prevLevel)
     {
         var currentLvl = Instantiate(_variativeFinishLevelPrefab).gameObject;
-        CeateEndVariative(prevLevel.roomType, currentLvl.GetComponent<LevelDef>());
+        CreateEndVariative(prevLevel.roomType, currentLvl.GetComponent<LevelDef>());
         CreatePoolessLevel(currentLvl.transform);
     }
 
@@ -151,7 +151,7 @@ public class LevelsControl : MonoBehaviour
             spawnedLvl.gameObject.SetActive(false);
     }
 
-    private void CeateEnd(LevelDef level)
+    private void CreateEnd(LevelDef level)
     {
         if (null != level.finishPos)
         {
@@ -168,7 +168,7 @@ public class LevelsControl : MonoBehaviour
     /// Lays out three landing markers at 1.5, 3 and 4.5 units past the finish room's start point,
     /// with the title over the middle one and the finish trigger at the first.
     /// </summary>
-    private void CeateEndVariative(RoomType type, LevelDef level)
+    private void CreateEndVariative(RoomType type, LevelDef level)
     {
         var pair = landPoints.Find(k => k.Key == type);
         var prefab = pair.Value;

@@ -246,8 +246,8 @@ public class UIController : MonoBehaviour {
         if (gamePlay.IsWon) {
             // The reward is added to the saved currency before the level done screen is shown, so
             // that screen already reads the new balance.
-            int earnedCurreny = StateGameManager.Instance.CurrencyReward;
-            GameData.Instance.AddCurrency(earnedCurreny);
+            int earnedCurrency = StateGameManager.Instance.CurrencyReward;
+            GameData.Instance.AddCurrency(earnedCurrency);
 
             ShowWindow(EUIType.LevelDoneScreen);
         } else {

@@ -218,9 +218,9 @@ public class UiScreenLevelDone : UIScreen, IPointerClickHandler
     {
         if (playersLocked.Count > 0)
         {
-            var ramdIndex = Random.Range(0, playersLocked.Count);
-            GameData.Instance.SetPlayerLockStatus(playersLocked[ramdIndex].PlayerType, true);
-            playersNew = playersLocked[ramdIndex].PlayerType;
+            var randomIndex = Random.Range(0, playersLocked.Count);
+            GameData.Instance.SetPlayerLockStatus(playersLocked[randomIndex].PlayerType, true);
+            playersNew = playersLocked[randomIndex].PlayerType;
             GameData.Instance.Save();
             btnReward.gameObject.SetActive(false);
             if (boxRoot != null)

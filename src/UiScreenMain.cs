@@ -156,13 +156,13 @@ public class UiScreenMain : UIScreen
     {
         // With more than one unlocked, the next price applies; otherwise the first price is used.
         int playersBought = GameData.Instance.bottlesStates.FindAll(f => f.isUnlocked).Count;
-        bool isCurrencyEnought = GameData.Instance.VipGems >= 
+        bool isCurrencyEnough = GameData.Instance.VipGems >= 
             (playersBought > 1 ? RemoteConfigUpdater.NEXT_BOTTLE_PRICE 
             : RemoteConfigUpdater.FIRST_BOTTLE_PRICE);
 
         bool areAllPaidPlayersUnlocked = _playersSettings.IsAllPaidPlayerUnlocked();
         // && binds tighter than ||, so ShowVip alone turns the hint on.
-        bool isIconUnlocked = isCurrencyEnought && !areAllPaidPlayersUnlocked || GameData.Instance.ShowVip;
+        bool isIconUnlocked = isCurrencyEnough && !areAllPaidPlayersUnlocked || GameData.Instance.ShowVip;
         // The hint is also forced on until the shop has been visited at least once.
         enoughMoneyIconRoot.SetActive(isIconUnlocked || !GameData.Instance.ShopVisited);
     }

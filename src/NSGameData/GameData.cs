@@ -414,7 +414,7 @@ namespace NSGameData
 		/// <summary>
 		/// Returns the new count, or 0 when the type has no entry.
 		/// </summary>
-		public int AddShowedAdsOlayer(EPlayerType playerType)
+		public int AddShowedAdsPlayer(EPlayerType playerType)
 		{
 			var data = bottlesStates.Find(x => x.PlayerType == playerType);
 			if (data != null)
