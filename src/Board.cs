@@ -9,26 +9,26 @@ public class Board : MonoBehaviour
     Rigidbody block1;
     [SerializeField]
     Rigidbody block2;
-    bool enable;
+    bool pushed;
 private void OnTriggerEnter(Collider collider)
     {
-        if (collider.gameObject.CompareTag("Player") && !enable)
+        if (collider.gameObject.CompareTag("Player") && !pushed)
         {
             // ForceMode.Force from one call acts for a single physics step. block2 gets twice
             // block1's force.
             block1.AddForce(Vector3.back * 4, ForceMode.Force);
             block2.AddForce(Vector3.right * 8, ForceMode.Force);
-            enable = true;
+            pushed = true;
         }
     }
 
     void OnEnable()
     {
-        enable = false;
+        pushed = false;
     }
 
     void OnDisable()
     {
-        enable = false;
+        pushed = false;
     }
 }

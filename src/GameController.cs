@@ -44,7 +44,7 @@ public class GameController : MonoBehaviour
     private void Start()
     {
         PlayerBottleManager.Instance.PlayerStatusAsObservable().Subscribe(OnBottleStatus).AddTo(this);
-        PlayerBottleManager.Instance.OnPlayerLand += OnBottleDied;
+        PlayerBottleManager.Instance.OnPlayerDied += OnBottleDied;
         StateGameManager.Instance.StateChangeAsObservable().Subscribe(OnSessionStateChange).AddTo(this);
     }
 

@@ -9,15 +9,15 @@ public class Lamp : MonoBehaviour
 {
     [SerializeField] private GameObject lightSprite;
 
-    private bool enable = false;
+    private bool lit = false;
 
     private void OnCollisionEnter(Collision collision)
     {
-        if (collision.gameObject.CompareTag("Player") && !enable && lightSprite != null)
+        if (collision.gameObject.CompareTag("Player") && !lit && lightSprite != null)
         {
             SFX.LightOn();
             lightSprite.SetActive(true);
-            enable = true;
+            lit = true;
             StartCoroutine(WaitOff());
         }
     }
@@ -29,7 +29,7 @@ public class Lamp : MonoBehaviour
         if (lightSprite != null)
         {
             lightSprite.SetActive(false);
-            enable = false;
+            lit = false;
         }
     }
 
@@ -42,7 +42,7 @@ public class Lamp : MonoBehaviour
         if (lightSprite != null)
         {
             lightSprite.SetActive(false);
-            enable = false;
+            lit = false;
         }
     }
 
@@ -51,7 +51,7 @@ public class Lamp : MonoBehaviour
         if (lightSprite != null)
         {
             lightSprite.SetActive(false);
-            enable = false;
+            lit = false;
         }
     }
 }

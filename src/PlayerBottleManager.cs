@@ -155,8 +155,8 @@ public class PlayerBottleManager : MonoBehaviour
     private void Died_Enter()
     {
         Debug.Log("Bottle died");
-        if (OnPlayerLand != null)
-            OnPlayerLand();
+        if (OnPlayerDied != null)
+            OnPlayerDied();
         body.velocity = Vector3.zero;
         float torqAngle = 150f;
         body.angularVelocity = new Vector3(Random.Range(-torqAngle, torqAngle), Random.Range(-torqAngle, torqAngle),
@@ -553,7 +553,7 @@ public class PlayerBottleManager : MonoBehaviour
         }
     }
 
-    public delegate void PlayerLandDelegate();
+    public delegate void PlayerDiedDelegate();
 
-    public event PlayerLandDelegate OnPlayerLand;
+    public event PlayerDiedDelegate OnPlayerDied;
 }

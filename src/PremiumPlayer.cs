@@ -18,16 +18,16 @@ public class PremiumPlayer : MonoBehaviour
     void OnEnable()
     {
         // Checking right away sets the correct state before the first change event arrives.
-        this.GetLockedBottles();
-        GameData.Instance.OnCurrentPlayerChanged += this.GetLockedBottles;
+        this.UpdateParticles();
+        GameData.Instance.OnCurrentPlayerChanged += this.UpdateParticles;
     }
 
     void OnDisable()
     {
-        GameData.Instance.OnCurrentPlayerChanged -= this.GetLockedBottles;
+        GameData.Instance.OnCurrentPlayerChanged -= this.UpdateParticles;
     }
 
-    void GetLockedBottles()
+    void UpdateParticles()
     {
         if (GameData.Instance.CurrentPlayer == this.ePlayerType)
         {

@@ -220,7 +220,7 @@ public class UIController : MonoBehaviour {
         if (gamePlay.IsWon == false) {            
             StartCoroutine(DelayedReviveOn());
         } else {
-            StartCoroutine(DelayedFailOn());
+            StartCoroutine(DelayedLevelDoneOn());
         }
     }
 
@@ -240,7 +240,7 @@ public class UIController : MonoBehaviour {
         }
     }
 
-    IEnumerator DelayedFailOn()
+    IEnumerator DelayedLevelDoneOn()
     {
         yield return new WaitForSeconds(0.5f);
         if (gamePlay.IsWon) {
@@ -324,10 +324,10 @@ public class UIController : MonoBehaviour {
 
     UiScreenIngame CreateIngame() {
         if (_hud == null && _uiSettings.hudPrefab != null) {
-            GameObject hudPrefab = Instantiate(_uiSettings.hudPrefab, hudRoot.transform, false);
-            if (hudPrefab != null) {
-                UiScreenIngame hud = hudPrefab.GetComponent<UiScreenIngame>();
-                hudPrefab.transform.SetParent(hudRoot.transform);
+            GameObject hudObject = Instantiate(_uiSettings.hudPrefab, hudRoot.transform, false);
+            if (hudObject != null) {
+                UiScreenIngame hud = hudObject.GetComponent<UiScreenIngame>();
+                hudObject.transform.SetParent(hudRoot.transform);
                 _hud = hud;
                 return _hud;
             }

@@ -21,7 +21,7 @@ public class UiScreenLevelDone : UIScreen, IPointerClickHandler
     [SerializeField] private PlayersSettings _playersSettings;
     private GameObject modelObj;
     private List<PlayerStateData> playersLocked = new List<PlayerStateData>();
-    private EPlayerType playersNew;
+    private EPlayerType newPlayer;
 
     [SerializeField] private Animator fadeAnimator;
     [SerializeField] private Button btnReward;
@@ -149,7 +149,7 @@ public class UiScreenLevelDone : UIScreen, IPointerClickHandler
         if (WinStatus)
         {
             RandomBottleFromList();
-            PlayerPreviewCreate(playersNew);
+            PlayerPreviewCreate(newPlayer);
         }
         else
         {
@@ -211,7 +211,7 @@ public class UiScreenLevelDone : UIScreen, IPointerClickHandler
     }
 
     /// <summary>
-    /// Unlocks one random candidate and saves. If the list is empty, playersNew keeps its earlier
+    /// Unlocks one random candidate and saves. If the list is empty, newPlayer keeps its earlier
     /// value and only the buttons are hidden.
     /// </summary>
     private void RandomBottleFromList()
@@ -220,7 +220,7 @@ public class UiScreenLevelDone : UIScreen, IPointerClickHandler
         {
             var randomIndex = Random.Range(0, playersLocked.Count);
             GameData.Instance.SetPlayerLockStatus(playersLocked[randomIndex].PlayerType, true);
-            playersNew = playersLocked[randomIndex].PlayerType;
+            newPlayer = playersLocked[randomIndex].PlayerType;
             GameData.Instance.Save();
             btnReward.gameObject.SetActive(false);
             if (boxRoot != null)

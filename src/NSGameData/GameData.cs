@@ -522,9 +522,9 @@ namespace NSGameData
         }
 
         /// <summary>
-        /// Records the activity time only once per IsUpdateNeeded cycle; IsDUNeeded re-arms it.
+        /// Records the activity time only once per IsUpdateNeeded cycle; SetUpdateNeeded re-arms it.
         /// </summary>
-        public void UpdateLATime()
+        public void UpdateLastActivityTime()
         {
             if (IsUpdateNeeded)
             {
@@ -534,7 +534,7 @@ namespace NSGameData
             }
         }
 
-        public void IsDUNeeded(bool isNeeded)
+        public void SetUpdateNeeded(bool isNeeded)
         {
             IsUpdateNeeded = isNeeded;
             Save();
