@@ -60,15 +60,15 @@ public class GroupPlayersPanel : MonoBehaviour, IEnhancedScrollerDelegate
     {
         // Relies on currentCellIndex being a valid index into curItemsData, which GroupUpdate
         // fills.
-        var grp = curItemsData[currentCellIndex];
+        var group = curItemsData[currentCellIndex];
         List<PlayerData> freePlayers = new List<PlayerData>();
 
-        foreach (var bd in grp.BottleDataList)
+        foreach (var bottleData in group.BottleDataList)
         {
             // Counts players that are still locked and not flagged isInstagram.
-            if (!NSGameData.GameData.Instance.IsPlayerUnlocked(bd.PlayerType) && !bd.isInstagram)
+            if (!NSGameData.GameData.Instance.IsPlayerUnlocked(bottleData.PlayerType) && !bottleData.isInstagram)
             {
-                freePlayers.Add(bd);
+                freePlayers.Add(bottleData);
             }
         }
 
@@ -78,23 +78,23 @@ public class GroupPlayersPanel : MonoBehaviour, IEnhancedScrollerDelegate
             return EPlayerType.Default;
         }
 
-        int idx = UnityEngine.Random.Range(0, freePlayers.Count);
-        return freePlayers[idx].PlayerType;
+        int index = UnityEngine.Random.Range(0, freePlayers.Count);
+        return freePlayers[index].PlayerType;
     }
 
     public bool ArePlayersCurrentGroupAvailable()
     {
-        var grp = curItemsData[currentCellIndex];
+        var group = curItemsData[currentCellIndex];
         // Only ForCurrency groups can report available players.
-        if (grp.PlayerGroupType != EPlayerGroupType.ForCurrency)
+        if (group.PlayerGroupType != EPlayerGroupType.ForCurrency)
         {
             return false;
         }
 
         int freePlayers = 0;
-        foreach (var bd in grp.BottleDataList)
+        foreach (var bottleData in group.BottleDataList)
         {
-            if (!NSGameData.GameData.Instance.IsPlayerUnlocked(bd.PlayerType) && !bd.isInstagram)
+            if (!NSGameData.GameData.Instance.IsPlayerUnlocked(bottleData.PlayerType) && !bottleData.isInstagram)
             {
                 freePlayers++;
             }
@@ -105,9 +105,9 @@ public class GroupPlayersPanel : MonoBehaviour, IEnhancedScrollerDelegate
 
     public void PlayerUpdate(EPlayerType playerType)
     {
-        foreach (var grp in curItemsData)
+        foreach (var group in curItemsData)
         {
-            grp.Refresh(playerType);
+            group.Refresh(playerType);
         }
     }
 

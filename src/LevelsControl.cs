@@ -137,9 +137,9 @@ public class LevelsControl : MonoBehaviour
     /// anchor. Rooms.Count is read before Add, so index 0 gets no point, index 1 gets
     /// CreatePointOff and every later room gets CreatePointOn. A hidden room still sets the anchor.
     /// </summary>
-    private void CreatePoolessLevel(Transform g, bool hide = false)
+    private void CreatePoolessLevel(Transform room, bool hide = false)
     {
-        var spawnedLvl = g.GetComponent<LevelDef>();
+        var spawnedLvl = room.GetComponent<LevelDef>();
         spawnedLvl.ToPos(lastSpawnedPosition);
         lastSpawnedPosition = spawnedLvl.EndPointPos;
         if (this.Rooms.Count > 1)
@@ -293,9 +293,9 @@ public class LevelsControl : MonoBehaviour
             
             // Scales numbers meant for the full prefab list onto the rooms of this type. For
             // example, 6 typed rooms out of 30 gives 0.2, so number 20 maps to index 4.
-            float coofId = (float) levels.Count / (float) _compositeLevels.prefabs.Count;
+            float indexScale = (float) levels.Count / (float) _compositeLevels.prefabs.Count;
             
-            levelToSpawn = levels[(int) (nums[0] * coofId)];
+            levelToSpawn = levels[(int) (nums[0] * indexScale)];
             
             for (int i = 0; i < nums.Length; i++)
             {
@@ -308,7 +308,7 @@ public class LevelsControl : MonoBehaviour
                 }
                 else
                 {
-                    levelToSpawn = Instantiate(levels[(int) (nums[i] * coofId)]);
+                    levelToSpawn = Instantiate(levels[(int) (nums[i] * indexScale)]);
                     CreatePoolessLevel(levelToSpawn.transform);
                 }
                     

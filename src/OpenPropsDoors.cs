@@ -37,36 +37,36 @@ public class OpenPropsDoors : MonoBehaviour
         }
     }
 
-    IEnumerator OpenDoor(Transform _transform)
+    IEnumerator OpenDoor(Transform shelf)
     {
         SFX.Shelf_2();
 
         // The door moves by speed per second until local z passes posZ, so the last step can
         // overshoot it slightly.
-        while (_transform.localPosition.z <= posZ)
+        while (shelf.localPosition.z <= posZ)
         {
-            _transform.localPosition += new Vector3(0, 0, Time.deltaTime * speed);
+            shelf.localPosition += new Vector3(0, 0, Time.deltaTime * speed);
 
             yield return new WaitForEndOfFrame();
         }
 
         yield return new WaitForSeconds(1.5f);
 
-        StartCoroutine(CloseDoor(_transform));
+        StartCoroutine(CloseDoor(shelf));
     }
 
-    IEnumerator CloseDoor(Transform _transform)
+    IEnumerator CloseDoor(Transform shelf)
     {
         SFX.Shelf_2();
 
-        while (_transform.localPosition.z >= startPosZ)
+        while (shelf.localPosition.z >= startPosZ)
         {
-            _transform.localPosition -= new Vector3(0, 0, Time.deltaTime * speed);
+            shelf.localPosition -= new Vector3(0, 0, Time.deltaTime * speed);
 
             yield return new WaitForEndOfFrame();
         }
         // The last step passes the start, so the shelf is put back on it.
-        _transform.localPosition = new Vector3(_transform.localPosition.x, _transform.localPosition.y, startPosZ);
+        shelf.localPosition = new Vector3(shelf.localPosition.x, shelf.localPosition.y, startPosZ);
 
         yield return new WaitForSeconds(1.5f);
 

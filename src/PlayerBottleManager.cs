@@ -36,7 +36,7 @@ public class PlayerBottleManager : MonoBehaviour
     private bool stabilizeArmed = false;
 
     private int jumps = 0;
-    private float tmpAngle;
+    private float stabilizeAngle;
 
     public void SetSpeedMultiplier(float v)
     {
@@ -83,7 +83,7 @@ public class PlayerBottleManager : MonoBehaviour
 
     private StateMachine<State> fsm;
 
-    private Subject<BottleStatus> subjBottleStatus;
+    private Subject<BottleStatus> bottleStatusSubject;
     private float jumpTimer;
     private float jumpHalfTime;
     private float startAngle;
@@ -96,7 +96,7 @@ public class PlayerBottleManager : MonoBehaviour
     private void Awake()
     {
         Instance = this;
-        subjBottleStatus = new Subject<BottleStatus>();
+        bottleStatusSubject = new Subject<BottleStatus>();
         fsm = StateMachine<State>.Initialize(this);
         fsm.ChangeState(State.Undefined);
         GameData.Instance.OnCurrentPlayerChanged += UpdatePlayerObj;
@@ -111,20 +111,20 @@ public class PlayerBottleManager : MonoBehaviour
 
     public IObservable<BottleStatus> PlayerStatusAsObservable()
     {
-        return subjBottleStatus;
+        return bottleStatusSubject;
     }
 
     private void UpdateProgress()
     {
-        float newV = currentStatus.travelledDistance;
-        if (transform.position.x - startX > newV)
+        float distance = currentStatus.travelledDistance;
+        if (transform.position.x - startX > distance)
         {
-            newV = transform.position.x - startX;
-            currentStatus.travelledDistance = newV;
+            distance = transform.position.x - startX;
+            currentStatus.travelledDistance = distance;
         }
 
         currentStatus.isLanded = !_stillPlaying;
-        subjBottleStatus.OnNext(currentStatus);
+        bottleStatusSubject.OnNext(currentStatus);
     }
 
     private int lastCollideFrame;
@@ -166,7 +166,7 @@ public class PlayerBottleManager : MonoBehaviour
     /// <summary>
     /// Wraps any angle into [0, 360): -30 becomes 330.
     /// </summary>
-    private float NormClpAngle(float a)
+    private float WrapAngle(float a)
     {
         a = a % 360f;
         if (a < 0f)
@@ -177,7 +177,7 @@ public class PlayerBottleManager : MonoBehaviour
         return a;
     }
 
-    private float ClpAngle(float a)
+    private float ClipAngle(float a)
     {
         a = a % 360f;
         return a;
@@ -208,17 +208,17 @@ public class PlayerBottleManager : MonoBehaviour
         if (_stillPlaying)
         {
             body.AddForce(0, -gravity, 0, ForceMode.Acceleration);
-            Vector3 v = body.velocity;
+            Vector3 velocity = body.velocity;
             // Upward speed is capped at the kick for the current jump count, so stacked kicks or
             // collision impulses cannot launch the bottle higher than one kick.
             Vector3 max = GetVelocity(jumps);
-            if (v.y > max.y)
+            if (velocity.y > max.y)
             {
-                Debug.LogWarning("Catched vy as " + v.y);
-                v.y = max.y;
+                Debug.LogWarning("Catched vy as " + velocity.y);
+                velocity.y = max.y;
             }
 
-            body.velocity = v;
+            body.velocity = velocity;
         }
         else
         {
@@ -227,7 +227,7 @@ public class PlayerBottleManager : MonoBehaviour
             body.AddForce(0, -9.8f, 0, ForceMode.Acceleration);
         }
 
-        NewWayUpdate();
+        FlipUpdate();
 
         // The shatter swap runs once: activating shatteredRoot makes this check fail on later
         // steps.
@@ -252,7 +252,7 @@ public class PlayerBottleManager : MonoBehaviour
     /// <summary>
     /// Easing curves mapping 0..1 to 0..1.
     /// </summary>
-    private float easeIOQuint(float t)
+    private float EaseInOutQuint(float t)
     {
         if (t < 0.5f)
         {
@@ -265,7 +265,7 @@ public class PlayerBottleManager : MonoBehaviour
         }
     }
 
-    private float easeIOQuart(float t)
+    private float EaseInOutQuart(float t)
     {
         if (t < 0.5f)
         {
@@ -278,13 +278,13 @@ public class PlayerBottleManager : MonoBehaviour
         }
     }
 
-    private float easeOQuart(float t)
+    private float EaseOutQuart(float t)
     {
         var t1 = t - 1.0f;
         return 1.0f - t1 * t1 * t1 * t1;
     }
 
-    private float easeOCubic(float t)
+    private float EaseOutCubic(float t)
     {
         var f = t - 1.0f;
         return f * f * f + 1.0f;
@@ -292,10 +292,10 @@ public class PlayerBottleManager : MonoBehaviour
 
     private float NormalizeAngle()
     {
-        return NormClpAngle(-body.rotation.eulerAngles.z);
+        return WrapAngle(-body.rotation.eulerAngles.z);
     }
 
-    private void NewWayUpdate()
+    private void FlipUpdate()
     {
         if (_stillPlaying)
         {
@@ -322,18 +322,18 @@ public class PlayerBottleManager : MonoBehaviour
     /// <summary>
     /// Stops the spin the first time the angle drops while falling and spinning clockwise.
     /// </summary>
-    private void WayUpdate()
+    private void StabilizeUpdate()
     {
         if (_stillPlaying && body.velocity.y < 0 && body.angularVelocity.z < 0)
         {
             float normalizedAngle = NormalizeAngle();
             if (!stabilizeArmed)
             {
-                tmpAngle = normalizedAngle;
+                stabilizeAngle = normalizedAngle;
                 stabilizeArmed = true;
             }
 
-            if (stabilizeArmed && normalizedAngle < tmpAngle)
+            if (stabilizeArmed && normalizedAngle < stabilizeAngle)
             {
                 body.angularVelocity = Vector3.zero;
             }
@@ -357,12 +357,12 @@ public class PlayerBottleManager : MonoBehaviour
 
         body.ResetInertiaTensor();
 
-        var velo = GetDefaultVelocity();
-        body.velocity = velo;
+        var velocity = GetDefaultVelocity();
+        body.velocity = velocity;
         body.maxAngularVelocity = torqPower * Mathf.Deg2Rad;
         // Arc time is the time to reach the apex stretched by overshootTimeKoeff: vy 11.138 over
         // gravity 25.082 gives about 0.444 s, times 1.6 gives about 0.71 s.
-        jumpHalfTime = Mathf.Abs(velo.y / gravity) * overshootTimeKoeff;
+        jumpHalfTime = Mathf.Abs(velocity.y / gravity) * overshootTimeKoeff;
 
         jumpTimer = 0;
         startAngle = NormalizeAngle();
@@ -420,10 +420,10 @@ public class PlayerBottleManager : MonoBehaviour
 
         body.ResetInertiaTensor();
 
-        var velo = GetVelocity(jumps + 1);
-        body.velocity = velo;
+        var velocity = GetVelocity(jumps + 1);
+        body.velocity = velocity;
         body.maxAngularVelocity = torqPower * Mathf.Deg2Rad;
-        jumpHalfTime = Mathf.Abs(velo.y / gravity) * overshootTimeKoeff;
+        jumpHalfTime = Mathf.Abs(velocity.y / gravity) * overshootTimeKoeff;
 
         jumpTimer = 0;
         startAngle = NormalizeAngle();
@@ -441,9 +441,9 @@ public class PlayerBottleManager : MonoBehaviour
     }
 
 
-    private void OnCollisionEnter(Collision c)
+    private void OnCollisionEnter(Collision collision)
     {
-        if (c.gameObject.layer == LayerMask.NameToLayer("Ground"))
+        if (collision.gameObject.layer == LayerMask.NameToLayer("Ground"))
         {
             HapticFeedback.DoHaptic(HapticFeedback.HapticForce.Heavy);
             fsm.ChangeState(State.Died);
@@ -456,7 +456,7 @@ public class PlayerBottleManager : MonoBehaviour
             return;
         }
 
-        Vector3 normal = c.contacts[0].normal;
+        Vector3 normal = collision.contacts[0].normal;
         float angle = Mathf.Atan2(normal.y, normal.x) * Mathf.Rad2Deg;
         // Only normals pointing mostly upward, between 15 and 165 degrees from +X, count as a
         // landing, and only once per frame.
@@ -464,11 +464,11 @@ public class PlayerBottleManager : MonoBehaviour
             lastCollideFrame != Time.frameCount)
         {
             HapticFeedback.DoHaptic(HapticFeedback.HapticForce.Medium);
-            Vector3 vn = body.velocity;
-            vn.x = 0f;
+            Vector3 landingVelocity = body.velocity;
+            landingVelocity.x = 0f;
             body.ResetInertiaTensor();
             body.inertiaTensorRotation = Quaternion.identity;
-            body.velocity = vn;
+            body.velocity = landingVelocity;
             body.angularVelocity = Vector3.zero;
             jumps = 0;
             _stillPlaying = false;
@@ -507,8 +507,8 @@ public class PlayerBottleManager : MonoBehaviour
         transform.parent = null;
         // Lifts the spawn point by half the box height so the bottle starts resting on the
         // surface.
-        Vector3 out_ = Vector3.up * box.size.y * 0.5f;
-        var newPos = worldPos + out_;
+        Vector3 halfHeightOffset = Vector3.up * box.size.y * 0.5f;
+        var newPos = worldPos + halfHeightOffset;
         body.velocity = Vector3.zero;
         body.angularVelocity = Vector2.zero;
         body.ResetInertiaTensor();
@@ -538,18 +538,18 @@ public class PlayerBottleManager : MonoBehaviour
 
     public void UpdatePlayerObj()
     {
-        var pd = _playersSettings.GetPlayerData(NSGameData.GameData.Instance.CurrentPlayer);
-        if (pd != null)
+        var playerData = _playersSettings.GetPlayerData(NSGameData.GameData.Instance.CurrentPlayer);
+        if (playerData != null)
         {
             // Old models are removed before the player's bottle model is created in their place.
-            foreach (Transform t in modelRoot)
+            foreach (Transform child in modelRoot)
             {
-                Destroy(t.gameObject);
+                Destroy(child.gameObject);
             }
 
-            var m = Instantiate(pd.bottlePrefab, modelRoot).GetComponentInChildren<MeshRenderer>().material;
+            var material = Instantiate(playerData.bottlePrefab, modelRoot).GetComponentInChildren<MeshRenderer>().material;
             // Shards take the new model's material so the broken bottle matches it.
-            shatteredRoot.SetMaterial(m);
+            shatteredRoot.SetMaterial(material);
         }
     }
 

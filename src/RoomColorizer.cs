@@ -84,15 +84,15 @@ public class RoomColorizer : MonoBehaviour
             floorRender.enabled = false;
         }
         
-        SetRoomCols();
+        SetRoomColors();
     }
 
     public void OnEnable()
     {
-        SetRoomCols();
+        SetRoomColors();
     }
 
-    public void SetRoomCols()
+    public void SetRoomColors()
     {
         if (manager == null)
         {
@@ -129,11 +129,11 @@ public class RoomColorizer : MonoBehaviour
         }
 
         var stateIndex = NSGameData.GameData.Instance.ProgressLvl;
-        var configs_ = manager.levelColors[colorProfile].configColors;
+        var configColors = manager.levelColors[colorProfile].configColors;
         // Textures always come from profile 0, whatever the room type.
         var configsTextures = manager.levelColors[0].configTextures;
         // The level number wraps around the config list, so levels cycle through colours.
-        var config = configs_[stateIndex % configs_.Length];
+        var config = configColors[stateIndex % configColors.Length];
         var tex = configsTextures[stateIndex % configsTextures.Length];
 
         if(customMaterial != null)
@@ -157,8 +157,8 @@ public class RoomColorizer : MonoBehaviour
                 levelDef = GetComponentInParent<LevelDef>();
             // The wall texture repeats twice per unit of the level end point's local X, so longer
             // rooms get more repeats.
-            var fTilePow = levelDef.endPoint.localPosition.x * 2;
-            wallRender.material.mainTextureScale = new Vector2(fTilePow, 3.5f);
+            var tileRepeats = levelDef.endPoint.localPosition.x * 2;
+            wallRender.material.mainTextureScale = new Vector2(tileRepeats, 3.5f);
         }
 
         //Lava
@@ -249,10 +249,10 @@ public class RoomColorizer : MonoBehaviour
             wallRender.material.SetColor("_MainColor", Color.green);
             floorRender.material.color = Color.green;
             plintusRender.material.color = Color.green;
-            foreach (var renderer_ in _listRenderers)
+            foreach (var listedRenderer in _listRenderers)
             {
                 if(_matForObject != null)
-                    renderer_.material = _matForObject;
+                    listedRenderer.material = _matForObject;
             }
         }
         else

@@ -9,19 +9,19 @@ using UniRx;
 /// </summary>
 public class SelfGame : MonoBehaviour
 {
-    PlayerBottleManager pbm;
-    Rigidbody rb;
+    PlayerBottleManager bottle;
+    Rigidbody body;
 
     public List<float> lastActionDelay = new List<float>(); 
     public int lastActionIndex;
     public float timeout;
 
-    GameController gamePlay;
+    GameController gameController;
 
     private void Awake()
     {
-        pbm = GetComponent<PlayerBottleManager>();
-        rb = GetComponent<Rigidbody>();
+        bottle = GetComponent<PlayerBottleManager>();
+        body = GetComponent<Rigidbody>();
     }
 
     void OnGamePlayChange(GameController.StateChange state)
@@ -31,16 +31,16 @@ public class SelfGame : MonoBehaviour
 
     void Start()
     {
-        StartCoroutine(Fix());
+        StartCoroutine(PunchLoop());
     }
 
-    IEnumerator Fix()
+    IEnumerator PunchLoop()
     {
         // Waits because GameController may not exist yet when Start runs.
         yield return new WaitUntil(() => GameController.Instance != null);
 
-        gamePlay = GameController.Instance;
-        gamePlay.StateChangeAsObservable().Subscribe(OnGamePlayChange);
+        gameController = GameController.Instance;
+        gameController.StateChangeAsObservable().Subscribe(OnGamePlayChange);
 
         while (true)
         {
@@ -49,7 +49,7 @@ public class SelfGame : MonoBehaviour
                 yield return new WaitForSeconds(lastActionDelay[lastActionIndex]);
 
                 lastActionIndex++;
-                pbm.Punch();
+                bottle.Punch();
             } 
             else
             {
@@ -59,9 +59,9 @@ public class SelfGame : MonoBehaviour
 
                 // A squared speed under 1 means the bottle is moving slower than 1 unit per
                 // second.
-                if (rb.velocity.sqrMagnitude < 1)
+                if (body.velocity.sqrMagnitude < 1)
                 {
-                    pbm.Punch();
+                    bottle.Punch();
 
                     // The wait is recorded so a later run can replay it from lastActionDelay.
                     lastActionDelay.Add(timeout);

@@ -28,7 +28,7 @@ public class StopRightMover : InteractPrimitive
         tweenRot = null;
     }
 
-    private void RunPlane()
+    private void Tilt()
     {
         angle = 0;
         // The tween drives angle from 0 to angleTurn, which is -30 by default, over timeAnim
@@ -62,7 +62,7 @@ public class StopRightMover : InteractPrimitive
 
         if (collision.gameObject.CompareTag("Player"))
         {
-            RunPlane();
+            Tilt();
         }
     }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class TreadmillMoving : MonoBehaviour
 {
-    private Material m;
+    private Material material;
 
 	public bool moving;
 
@@ -13,7 +13,7 @@ public class TreadmillMoving : MonoBehaviour
     {
         // Reading .material gives this renderer its own material instance, so scrolling does not
         // affect other objects sharing the material.
-        m = GetComponent<Renderer>().material;
+        material = GetComponent<Renderer>().material;
     }
 
 	void Update()
@@ -21,7 +21,7 @@ public class TreadmillMoving : MonoBehaviour
     	if (moving)
 		{
 			// Scrolls half a texture length per second along V, frame-rate independent.
-			m.mainTextureOffset += new Vector2(0,.5f) * Time.deltaTime;
+			material.mainTextureOffset += new Vector2(0,.5f) * Time.deltaTime;
 		}
 	}
 }

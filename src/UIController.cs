@@ -367,11 +367,11 @@ public class UIController : MonoBehaviour {
                     // On the consent screen the back key only moves from the selection page to the
                     // description page; on every other page it does nothing.
                     case EUIType.GdprScreen:
-                        var utilGdpr = (UiScreenHello)TopScreen;
-                        var typeGdpr = utilGdpr.CurrentPage;
+                        var consentScreen = (UiScreenHello)TopScreen;
+                        var typeGdpr = consentScreen.CurrentPage;
                         if (typeGdpr != UiScreenHello.PageType.Select)
                             return;
-                        utilGdpr.DescriptionCanvOn();
+                        consentScreen.DescriptionCanvOn();
                         break;
                 }              
             }

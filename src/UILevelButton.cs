@@ -36,18 +36,18 @@ public class UILevelButton : MonoBehaviour
 
     internal void Refresh()
     {
-        int idx = 0;
+        int index = 0;
         int count = GamePresets.LEVELS_TO_UNLOCK_NEXT_ROOM;
-        int lbp = NSGameData.GameData.Instance.GetRoomProgress(roomType);
+        int roomProgress = NSGameData.GameData.Instance.GetRoomProgress(roomType);
 
-        foreach (var b in bottles)
+        foreach (var bottle in bottles)
         {
             // Each bottle shows one slice of count levels. Example: count 5, progress 7 gives 1.4,
             // 0.4, then -0.6 for bottles 0 to 2.
-            b.Set((lbp - idx * count) / (float)count);
-            idx++;
+            bottle.Set((roomProgress - index * count) / (float)count);
+            index++;
 
-            button.interactable = lbp >= 0;
+            button.interactable = roomProgress >= 0;
         }
 
         // A negative room progress means the room is locked, so the button and its art switch to

@@ -17,10 +17,10 @@ public class UIMap : UIScreen
     {
         base.OnUpdateStart();
 
-        var lbs = GetComponentsInChildren<UILevelButton>();
-        foreach(var lb in lbs)
+        var levelButtons = GetComponentsInChildren<UILevelButton>();
+        foreach(var levelButton in levelButtons)
         {
-            lb.Refresh();
+            levelButton.Refresh();
         }
     }
 }

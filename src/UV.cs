@@ -12,10 +12,10 @@ public class UV : MonoBehaviour
     private float frameDelay = 0.32f;
     [SerializeField]
     private Vector2 smoothScroll = new Vector2(0.5f,0f);
-    private Material mat;
-    private Coroutine cr;
-    private float smX = 0f;
-    private float smY = 0f;
+    private Material material;
+    private Coroutine scrollCoroutine;
+    private float scrollX = 0f;
+    private float scrollY = 0f;
     void Start()
     {
         
@@ -23,27 +23,27 @@ public class UV : MonoBehaviour
     void OnEnable() {
         // Renderer.material gives this renderer its own material instance, so the offset changes
         // stay off the shared asset.
-        mat = renderModel.material;
-        cr = StartCoroutine(makeImage());
+        material = renderModel.material;
+        scrollCoroutine = StartCoroutine(ScrollTexture());
     }
     void OnDisable() {
-        if (cr != null) {
-            StopCoroutine(cr);
-            cr = null; 
+        if (scrollCoroutine != null) {
+            StopCoroutine(scrollCoroutine);
+            scrollCoroutine = null; 
         }
     }
-    private IEnumerator makeImage() {
+    private IEnumerator ScrollTexture() {
         while(true) {
             // Time.deltaTime is measured once per resume, not across the frameDelay wait, so
             // scrolling advances by one frame's worth per step. With 0.5 speed at 60 fps that is
             // about 0.008 every 0.32 s.
-            smX += smoothScroll.x * Time.deltaTime;
-            smY += smoothScroll.y * Time.deltaTime;
+            scrollX += smoothScroll.x * Time.deltaTime;
+            scrollY += smoothScroll.y * Time.deltaTime;
             // The wrap points differ per axis (0.9 and 0.8).
-            smX %=  0.9f;
-            smY %=  0.8f;
+            scrollX %=  0.9f;
+            scrollY %=  0.8f;
             Vector2 rand = uvRand * Random.Range(0.1f,0.9f);
-            mat.mainTextureOffset =  new Vector2(smX, smY) + rand; 
+            material.mainTextureOffset =  new Vector2(scrollX, scrollY) + rand; 
             yield return new WaitForSeconds(frameDelay);
         }
     }
