@@ -36,9 +36,7 @@ public class BannerTransform : MonoBehaviour
             size = GetUsualSize();
         }
 
-        Vector2 bannerSize = new Vector2(TransformDotsInInchToPixels(size.x), TransformDotsInInchToPixels(size.y));
-
-        return bannerSize;
+        return new Vector2(TransformDotsInInchToPixels(size.x), TransformDotsInInchToPixels(size.y));
     }
 
     private Vector2 GetPlanshetSize()

@@ -84,9 +84,7 @@ public class GroupPlayersView : EnhancedScrollerCellView
 
             // The regular prefab is used for premium groups too. The premium look comes from the
             // item's own group type.
-            var itemViewGo = Instantiate(bottleItemViewPrefab, root, false);
-            
-            var itemView = itemViewGo.GetComponent<VitrinePlayerItemView>();
+            var itemView = Instantiate(bottleItemViewPrefab, root, false);
             itemView.transform.SetParent(root);
             
             itemView.Init(data);

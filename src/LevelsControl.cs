@@ -293,7 +293,7 @@ public class LevelsControl : MonoBehaviour
             
             // Scales numbers meant for the full prefab list onto the rooms of this type. For
             // example, 6 typed rooms out of 30 gives 0.2, so number 20 maps to index 4.
-            float indexScale = (float) levels.Count / (float) _compositeLevels.prefabs.Count;
+            float indexScale = (float) levels.Count / _compositeLevels.prefabs.Count;
             
             levelToSpawn = levels[(int) (nums[0] * indexScale)];
             

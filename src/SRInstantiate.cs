@@ -13,7 +13,7 @@ public static class SRInstantiate
 
     public static GameObject Instantiate(GameObject prefab)
     {
-        return (GameObject)Object.Instantiate(prefab);
+        return Object.Instantiate(prefab);
     }
 
     public static T Instantiate<T>(T prefab, Vector3 position, Quaternion rotation) where T : Component

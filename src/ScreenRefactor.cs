@@ -12,7 +12,6 @@ public class ScreenRefactor : MonoBehaviour
         // The bottom offset is set to the top notch inset, shrinking the root by that amount.
         float safeNotch = Screen.height - Screen.safeArea.yMax;
 
-        var offsetMin = new Vector2(screenRoot.offsetMin.x, safeNotch);
-        screenRoot.offsetMin = offsetMin;
+        screenRoot.offsetMin = new Vector2(screenRoot.offsetMin.x, safeNotch);
     }
 }

@@ -35,19 +35,17 @@ public class SoundOnPlayerCollision : MonoBehaviour
     /// </summary>
     void OnCollisionEnter(Collision collision)
     {
-        GameObject go = collision.gameObject;
         if (alreadyPlayedSoundOnPlayer.Contains(collision.gameObject) ==  false)
         {
-            SoundPlay(go);
+            SoundPlay(collision.gameObject);
         }
     }
 
     void OnTriggerEnter(Collider other)
     {
-        GameObject go = other.gameObject;
         if (alreadyPlayedSoundOnPlayer.Contains(other.gameObject) == false)
         {
-            SoundPlay(go);
+            SoundPlay(other.gameObject);
         }
     }
 

@@ -11,7 +11,7 @@ public class TextUrl : MonoBehaviour, IPointerClickHandler
 
 	private void Awake()
 	{
-		label = GetComponent<Text>() as Text;
+		label = GetComponent<Text>();
 	}
 
 	public void OnPointerClick(PointerEventData eventData)

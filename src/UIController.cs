@@ -91,7 +91,7 @@ public class UIController : MonoBehaviour {
             gamePlay.StateChangeAsObservable().Subscribe(OnGamePlayStateChange);
             // Height over width, so a taller portrait screen gives a larger value, e.g. 1920/1080
             // = 1.78.
-            currentAspectRatio = (float)Screen.height / (float)Screen.width;
+            currentAspectRatio = (float)Screen.height / Screen.width;
         }
     }
 
@@ -246,8 +246,7 @@ public class UIController : MonoBehaviour {
         if (gamePlay.IsWon) {
             // The reward is added to the saved currency before the level done screen is shown, so
             // that screen already reads the new balance.
-            int earnedCurrency = StateGameManager.Instance.CurrencyReward;
-            GameData.Instance.AddCurrency(earnedCurrency);
+            GameData.Instance.AddCurrency(StateGameManager.Instance.CurrencyReward);
 
             ShowWindow(EUIType.LevelDoneScreen);
         } else {
@@ -368,8 +367,7 @@ public class UIController : MonoBehaviour {
                     // description page; on every other page it does nothing.
                     case EUIType.GdprScreen:
                         var consentScreen = (UiScreenHello)TopScreen;
-                        var typeGdpr = consentScreen.CurrentPage;
-                        if (typeGdpr != UiScreenHello.PageType.Select)
+                        if (consentScreen.CurrentPage != UiScreenHello.PageType.Select)
                             return;
                         consentScreen.DescriptionCanvOn();
                         break;

@@ -30,7 +30,7 @@ public class UIFill : MonoBehaviour {
             }
 
             labelA.text = (levelIndex + 1).ToString();
-            labelB.text = ((levelIndex + 2)).ToString();
+            labelB.text = (levelIndex + 2).ToString();
         } else {
             // Without a recorded room type the numbers come from the live progress checker instead
             // of saved progress.

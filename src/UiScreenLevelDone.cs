@@ -106,8 +106,7 @@ public class UiScreenLevelDone : UIScreen, IPointerClickHandler
                 boxRoot.gameObject.SetActive(false);
             }
 
-            var gems = GameData.Instance.VipGems;
-            diamondsValueText.text = gems.ToString();
+            diamondsValueText.text = GameData.Instance.VipGems.ToString();
 
 
             multyKoefButtonText.text = "+100";
