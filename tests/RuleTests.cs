@@ -13,7 +13,7 @@ using Phase = StateGameManager.State;
 using RoomType = LevelsControl.RoomType;
 
 /// <summary>
-/// The rules, branches and error paths the jobs rest on.
+/// The rules, branches and error paths that play rests on.
 /// </summary>
 public class RuleTests
 {

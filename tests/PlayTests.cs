@@ -10,16 +10,16 @@ using Object = UnityEngine.Object;
 using Phase = StateGameManager.State;
 
 /// <summary>
-/// One test per job of the plan, each driving the assembled game like the console.
+/// The game played through the assembled scene, each test driving it like the console.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
     private static LevelsControl Levels => LevelsControl.Instance;
 
     private static string Label(string name) => Find<Text>(name).text;
 
     [Fact]
-    public void Job01StartShowsTheMenuWithGemsAndTheLevelWithTheBottleOnItsCheckpoint()
+    public void StartShowsTheMenuWithGemsAndTheLevelWithTheBottleOnItsCheckpoint()
     {
         using var game = Start(world => Data.VipGems = 70);
         Assert.Equal(Phase.MainMenu, State);
@@ -30,7 +30,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02RemoteConfigFileIsAppliedAndSaved()
+    public void RemoteConfigFileIsAppliedAndSaved()
     {
         using var game = Start(world => world.UseRemoteConfig("{\"FIRST_BOTTLE_PRICE\": 300, \"ABTestGroup\": \"b\"}"));
         Assert.True(RemoteConfigUpdater.Ready);
@@ -43,7 +43,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03ProgressGemsBottlesAndSettingsSurviveARestart()
+    public void ProgressGemsBottlesAndSettingsSurviveARestart()
     {
         using var game = Start();
         game.Run("option Add1000Gems", "option CurrentLevel 3", "click Settings", "wait 0.5", "click Sound", "click Shop", "click UnlockRandom");
@@ -57,7 +57,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04TapsFlipTheBottleFromSurfaceToSurfaceAndFillTheHud()
+    public void TapsFlipTheBottleFromSurfaceToSurfaceAndFillTheHud()
     {
         using var game = Start();
         var start = Bottle.x;
@@ -72,7 +72,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05BottleHittingTheGroundShattersAndLosesTheLevel()
+    public void BottleHittingTheGroundShattersAndLosesTheLevel()
     {
         using var game = Start();
         // Layer 9 shares a bit with Ground's 8 and is not Ground.
@@ -88,7 +88,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06ContinueFor150GemsRevivesTheBottleOnTheSavePointBehindIt()
+    public void ContinueFor150GemsRevivesTheBottleOnTheSavePointBehindIt()
     {
         using var game = Start();
         game.Run("option Add1000Gems", "click Play", "tap", "wait 1.2", "tap", "wait 1.2", "tap", "wait 1.2", "option FirstKickX 1", "tap", "wait 2");
@@ -103,7 +103,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07WinningPaysTheRewardOffersTheFreeGiftAndMovesToTheNextRoom()
+    public void WinningPaysTheRewardOffersTheFreeGiftAndMovesToTheNextRoom()
     {
         using var game = Start(world =>
         {
@@ -128,7 +128,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08LevelsChainPreparedOrComposedRoomsToTheFinishRoomWithCheckpoints()
+    public void LevelsChainPreparedOrComposedRoomsToTheFinishRoomWithCheckpoints()
     {
         using var game = Start();
         Assert.Equal(LevelsControl.SceneType.Regular, Levels.CurrentSceneType);
@@ -147,7 +147,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09CoinFrenzyShowsEveryCoinAndACollectedCoinPaysItsReward()
+    public void CoinFrenzyShowsEveryCoinAndACollectedCoinPaysItsReward()
     {
         using var game = Start(world => Data.DOUBLE_FUN_PROBABILITY = 0f);
         Assert.Contains("Coin Frenzy!", game.Run("option CurrentLevel 4"));
@@ -161,7 +161,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10ShopSellsPagesOfBottlesSelectsThemGivesGemsAndTheInstagramBottle()
+    public void ShopSellsPagesOfBottlesSelectsThemGivesGemsAndTheInstagramBottle()
     {
         using var game = Start();
         game.Run("option Add1000Gems", "click Shop", "swipe 2", "click UnlockRandom");
@@ -195,7 +195,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11VipScreenOpensItsLinksAndVipUnlocksPremiumBottlesAndVipMode()
+    public void VipScreenOpensItsLinksAndVipUnlocksPremiumBottlesAndVipMode()
     {
         using var game = Start();
         Assert.Contains("Open URL: " + GamePresets.SUBSCRIPTION_TERMS_URL, game.Run("click Vip", "click VipTerms"));
@@ -208,7 +208,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12MapShowsRoomProgressAndItsButtonRebuildsTheRoom()
+    public void MapShowsRoomProgressAndItsButtonRebuildsTheRoom()
     {
         using var game = Start();
         game.Run("option CurrentLevel 13", "click Map");
@@ -223,7 +223,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13SettingsPanelSwitchesSoundAndKeepsVibrationOff()
+    public void SettingsPanelSwitchesSoundAndKeepsVibrationOff()
     {
         using var game = Start(world => Data.VibroEnabled = true);
         game.Run("click Settings", "wait 0.5", "click Sound");
@@ -237,7 +237,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14RateUsComesAfterItsLevelsNeedsAStarAndFiveStarsOpenTheStore()
+    public void RateUsComesAfterItsLevelsNeedsAStarAndFiveStarsOpenTheStore()
     {
         using var game = Start();
         game.Run("option CurrentLevel " + (RemoteConfigUpdater.RATEUS_FIRSTOCCURRENCE - 1));
@@ -258,7 +258,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15ExitDialogFreezesAndMutesUntilClosedAndQuitEndsTheGame()
+    public void ExitDialogFreezesAndMutesUntilClosedAndQuitEndsTheGame()
     {
         using var game = Start();
         game.Run("click Settings", "wait 0.5", "click Exit");
@@ -275,7 +275,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job16BackKeyStepsBackAndAsksToQuitFromTheMenuOrDuringPlay()
+    public void BackKeyStepsBackAndAsksToQuitFromTheMenuOrDuringPlay()
     {
         using var game = Start();
         game.Run("click Shop", "key Escape");
@@ -290,7 +290,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job17ResumingDuringPlayShowsThePauseScreen()
+    public void ResumingDuringPlayShowsThePauseScreen()
     {
         using var game = Start();
         game.Run("pause", "resume");
@@ -305,7 +305,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job18ConsentBannerOpensTheConsentScreenWhoseChoicesAreSaved()
+    public void ConsentBannerOpensTheConsentScreenWhoseChoicesAreSaved()
     {
         using var game = Start();
         game.Run("click ConsentBanner");
@@ -321,7 +321,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job19TutorialFreezesTheGameOnTheSinkUntilATap()
+    public void TutorialFreezesTheGameOnTheSinkUntilATap()
     {
         using var game = Start();
         game.Run("click Play", "tap", "wait 1.2");
@@ -344,7 +344,7 @@ public class JobTests
     [InlineData(30, "play Skateboard", "play Trampoline")]
     [InlineData(40, "play sandDrop", "Fan catched")]
     [InlineData(50, "play washing", "play Radio")]
-    public void Job20EachRoomsPropsReactToTheBottleOnItsWayToTheFinish(int level, string first, string second)
+    public void EachRoomsPropsReactToTheBottleOnItsWayToTheFinish(int level, string first, string second)
     {
         using var game = Start(world => Data.ProgressLvl = level);
         var log = game.Play();
@@ -354,7 +354,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job20ToastsCollideOnceFallingAndBathWaterRisesAgainAfterASwitchOff()
+    public void ToastsCollideOnceFallingAndBathWaterRisesAgainAfterASwitchOff()
     {
         using var game = Start(world => Data.ProgressLvl = 10);
         var toast = Find<Rigidbody>("Toast1");
@@ -382,7 +382,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job21RoomColoursFollowTheLevelAndTheAroundAndChromaSwitches()
+    public void RoomColoursFollowTheLevelAndTheAroundAndChromaSwitches()
     {
         using var game = Start();
         game.Run("wait 0.1");
@@ -399,7 +399,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job22DebugOptionsChangeGemsLevelsBottlesAndLogging()
+    public void DebugOptionsChangeGemsLevelsBottlesAndLogging()
     {
         using var game = Start();
         game.Run("option Add1000Gems", "option CurrentLevel 7", "option GoToPrevLevel", "option Flips 3", "option UnlockBottles");
@@ -417,7 +417,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job23SelfGamePlaysTheLevelWithoutTaps()
+    public void SelfGamePlaysTheLevelWithoutTaps()
     {
         using var game = Start(world => Data.ProgressLvl = 10, true);
         game.Run("click Play", "wait 10");
@@ -426,7 +426,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job24LanguageSettingTranslatesAndSwapsFontsAndHelpersFillTextsLinksAndBanner()
+    public void LanguageSettingTranslatesAndSwapsFontsAndHelpersFillTextsLinksAndBanner()
     {
         using var game = Start(world => Environment.SetEnvironmentVariable("GAME_LANGUAGE", "ru"));
         Assert.Equal("LocalizedFont", Find<Text>("Title").font.name);
@@ -439,7 +439,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job25UtilitiesDeleteFoldersFindStoreItemsAndCopyPrefabs()
+    public void UtilitiesDeleteFoldersFindStoreItemsAndCopyPrefabs()
     {
         var folder = System.IO.Directory.CreateTempSubdirectory("game-tests").FullName;
         System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, "inner"));
