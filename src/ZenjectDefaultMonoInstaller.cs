@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Holds serialized references only; the class has no methods.
 /// </summary>
-public class ZEnjectDefaultMonoInstaller : MonoBehaviour
+public class ZenjectDefaultMonoInstaller : MonoBehaviour
 {
     [SerializeField]
     private StateGameManager _stateGameManager;
