@@ -48,7 +48,7 @@ public class RoomColorizer : MonoBehaviour
     public static bool ChromaWall;
     public static bool ChromaKey;
 
-    public static bool _aroundColor = false;
+    public static bool AroundColor = false;
     private Color _floorColor;
     private Color _plintusColor;
     private Color _wallColor;
@@ -244,7 +244,7 @@ public class RoomColorizer : MonoBehaviour
     {
         // When on, every surface turns green and listed renderers get the replacement material;
         // when off, the last config colours are restored.
-        if (_aroundColor)
+        if (AroundColor)
         {
             wallRender.material.SetColor("_MainColor", Color.green);
             floorRender.material.color = Color.green;

@@ -308,10 +308,10 @@ public class SROptions
 
     [Category("Marketing Build")]
     public bool AroundColor {
-        get => RoomColorizer._aroundColor;
+        get => RoomColorizer.AroundColor;
         set {
             // Set before firing so listeners read the new value.
-            RoomColorizer._aroundColor = value;
+            RoomColorizer.AroundColor = value;
             SwitchColorAround.Fire();
         }
     }

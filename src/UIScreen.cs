@@ -24,13 +24,13 @@ public class UIScreen : MonoBehaviour {
     [SerializeField]
     private Animator animatorUI;
 
-    static private int show_id;
-    static private int hide_id;
+    static private int showId;
+    static private int hideId;
 
     static UIScreen() {
         // Trigger hashes are computed once for all screens.
-        show_id = Animator.StringToHash("show");
-        hide_id = Animator.StringToHash("hide");
+        showId = Animator.StringToHash("show");
+        hideId = Animator.StringToHash("hide");
     }
 
     public EUIType ScreenType {
@@ -66,7 +66,7 @@ public class UIScreen : MonoBehaviour {
         OnUpdateStart();
 
         if (animatorUI) {
-            animatorUI.SetTrigger(show_id);
+            animatorUI.SetTrigger(showId);
             // Updating the animator right away applies the show state in the same frame rather
             // than on the next one.
             animatorUI.Update(Time.deltaTime);
@@ -78,7 +78,7 @@ public class UIScreen : MonoBehaviour {
         OnOffStart();
 
         if (animatorUI) {
-            animatorUI.SetTrigger(hide_id);
+            animatorUI.SetTrigger(hideId);
         }
 
         // The view is deactivated right after the hide trigger, so a hide animation does not get

@@ -46,7 +46,7 @@ public sealed class GameWorld : IDisposable
         typeof(GameData).GetField("_instance", Hidden).SetValue(null, null);
         typeof(RoomColorizer).GetField("overrideWallpaper", Hidden).SetValue(null, false);
         RemoteConfigUpdater.Ready = BonusLevels.overrideLava = BonusLevels.LavaPlaced = UITutorial.pause = false;
-        RoomColorizer.ChromaFloor = RoomColorizer.ChromaWall = RoomColorizer.ChromaKey = RoomColorizer._aroundColor = false;
+        RoomColorizer.ChromaFloor = RoomColorizer.ChromaWall = RoomColorizer.ChromaKey = RoomColorizer.AroundColor = false;
         UiScreenHello.OnConsentDialogShownEvent = null;
         Time.timeScale = 1;
         UnityEngine.Random.InitState(1234);
