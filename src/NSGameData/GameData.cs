@@ -403,7 +403,7 @@ namespace NSGameData
             }
 		}
 
-        public void AllUnlockedPlayer(bool isUnlocked)
+        public void SetAllPlayersUnlocked(bool isUnlocked)
         {
             foreach (var state in bottlesStates)
             {
@@ -468,7 +468,7 @@ namespace NSGameData
             SetPlayerLockStatus(EPlayerType.BottlePremium1, false);
             SetPlayerLockStatus(EPlayerType.BottlePremium2, false);
             SetPlayerLockStatus(EPlayerType.BottlePremium3, false);
-            if (CheckPlayerVipStatus())
+            if (IsCurrentPlayerPremium())
             {
                 CurrentPlayer = EPlayerType.BottleDefault;
             }
@@ -514,7 +514,7 @@ namespace NSGameData
             return true;
         }
 
-        private bool CheckPlayerVipStatus()
+        private bool IsCurrentPlayerPremium()
         {
             return _currentPlayer == EPlayerType.BottlePremium1 ||
             _currentPlayer == EPlayerType.BottlePremium2 ||

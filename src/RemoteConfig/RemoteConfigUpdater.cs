@@ -354,7 +354,7 @@ namespace RemoteConfig
 			ConfigManager.SetEnvironmentID("YOUR_ENVIRONMENT_ID");
 			// Subscribe before FetchConfigs so a fast completion cannot be missed; calling Init
 			// twice would attach the handler twice and apply the config twice.
-			ConfigManager.FetchCompleted += UpdateABGroup;			
+			ConfigManager.FetchCompleted += ApplyFetchedConfig;			
 			ConfigManager.FetchConfigs<RemoteConfig.Data.userAttributes, RemoteConfig.Data.appAttributes>(new RemoteConfig.Data.userAttributes(), appAttributes);
 		}
 
@@ -362,7 +362,7 @@ namespace RemoteConfig
 		/// Copies each remote key into GameData and saves; on failure nothing is written and the
 		/// previous values stay in effect.
 		/// </summary>
-		private static void UpdateABGroup(ConfigResponse response)
+		private static void ApplyFetchedConfig(ConfigResponse response)
 		{
 			if (response.status != ConfigRequestStatus.Success)
 			{
