@@ -36,7 +36,7 @@ public class UiScreenLevelDone : UIScreen, IPointerClickHandler
     [SerializeField] private Text flyingGemsText;
     [SerializeField] private Button boxRoot;
     [SerializeField] private GameObject bottleRoot;
-    private bool WinStatus;
+    private bool winStatus;
     private Coroutine showDelayedPopUp;
     private bool isRewardActive;
     private PlayerData playerData;
@@ -71,16 +71,16 @@ public class UiScreenLevelDone : UIScreen, IPointerClickHandler
         flyingGems.Off();
 
         // Every branch below depends on this flag, so it must be read before them.
-        WinStatus = UIController.Instance.GamePlay.IsWon;
+        winStatus = UIController.Instance.GamePlay.IsWon;
 
         // This counts once for each time the screen starts, whether the level was won or lost.
         StateGameManager.Instance.SessionsPlayedCount++;
 
-        gemsLabel.gameObject.SetActive(WinStatus);
+        gemsLabel.gameObject.SetActive(winStatus);
 
         Hub.CheckInternet.Fire();
 
-        if (WinStatus)
+        if (winStatus)
         {
             UpdateDiamondsValueText();
 
@@ -145,7 +145,7 @@ public class UiScreenLevelDone : UIScreen, IPointerClickHandler
 
     private void OnRewardCollect()
     {
-        if (WinStatus)
+        if (winStatus)
         {
             RandomBottleFromList();
             PlayerPreviewCreate(newPlayer);
@@ -252,7 +252,7 @@ public class UiScreenLevelDone : UIScreen, IPointerClickHandler
         // in the first 0.5 s.
         yield return new WaitForSeconds(0.5f);
 
-        if (WinStatus)
+        if (winStatus)
         {
 
 
@@ -334,7 +334,7 @@ public class UiScreenLevelDone : UIScreen, IPointerClickHandler
 
         GameData.Instance.isRewardButtonShown = false;
 
-        if (WinStatus)
+        if (winStatus)
         {
             ShowInterstitial("interstitial_on_win");
             StateGameManager.Instance.NextRoom();
